@@ -1,0 +1,12 @@
+public class NetCallbackDef
+{
+    /// <summary>
+    /// NULL means not connected; IsConnect tests only against it.
+    /// </summary>
+    public enum CallbacPhase
+    {
+        NULL,
+        LOGIN,
+        GAME,
+    };
+}
