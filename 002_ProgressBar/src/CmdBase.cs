@@ -1,6 +1,6 @@
 using System.Reflection;
 using SteamDWDLL;
-using NetService;
+using static NetService;
 
 public class CmdBase {
     public CmdBase()

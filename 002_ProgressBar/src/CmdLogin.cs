@@ -1,5 +1,5 @@
 using SteamDWDLL;
-using NetService;
+using static NetService;
 
 /// <summary>
 /// Sub-commands reach this class by name, so handlers must be public methods declared here or in

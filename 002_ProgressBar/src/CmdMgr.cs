@@ -29,3 +29,11 @@ public class CmdMgr : MonoBehaviour
         }
     }
 }
+
+/// <summary>
+/// Top-level command types that CmdMgr routes.
+/// </summary>
+public enum CMDType
+{
+    TYPE_USER = 1
+}

@@ -1,6 +1,6 @@
 using System.Reflection;
 using SteamDWDLL;
-using NetService;
+using static NetService;
 
 /// <summary>
 /// Init is virtual and is called from this constructor, so an override runs before the derived

@@ -1,5 +1,5 @@
 using GameProtocolClient;
-using GameStructs;
+using static GameStructs;
 using UnityEngine;
 
 /// <summary>

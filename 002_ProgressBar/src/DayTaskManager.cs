@@ -1,4 +1,4 @@
-using GameStructs;
+using static GameStructs;
 using System.Collections.Generic;
 using UnityEngine;
 

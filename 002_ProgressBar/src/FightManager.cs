@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GameStructs;
+using static GameStructs;
 using UnityEngine;
 
 /// <summary>

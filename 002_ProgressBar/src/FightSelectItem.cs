@@ -1,5 +1,5 @@
-using GameStructs;
-using SanGuoStruct;
+using static GameStructs;
+using static SanGuoStruct;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -73,4 +73,22 @@ public class FightSelectItem : MonoBehaviour
         FighterATK.text = fighter.atk + string.Empty;
         FighterHP.text = fighter.hp + string.Empty;
     }
+}
+
+/// <summary>
+/// Values of Fighter.open.
+/// </summary>
+public enum OpenState
+{
+    Open,
+    Close
+}
+
+/// <summary>
+/// Values of Fighter.unlock.
+/// </summary>
+public enum FightType
+{
+    Lock,
+    Unlock
 }

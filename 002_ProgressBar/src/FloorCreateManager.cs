@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GameData;
-using GameStructs;
+using static GameStructs;
 using UnityEngine;
-using SanGuoStruct;
+using static SanGuoStruct;
 using UnityEngine.Animations;
 using UnityEngine.EventSystems;
 using UnityEngine.PlayerLoop;

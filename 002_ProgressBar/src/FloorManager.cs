@@ -1,6 +1,5 @@
 using DG.Tweening;
-using GameData;
-using SanGuoStruct;
+using static SanGuoStruct;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -55,7 +55,7 @@ public class ItemPrefabManager : MonoBehaviour
             MoneyType(info.moneytype);
             OpenWeaponFlash();
         }
-        else if (itemtype == ShopManager.ItemType.ItemInfo)
+        else if (itemtype == ShopManager.ItemType.Item)
         {
             if (count == 0)
             {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameStructs;
+using static GameStructs;
 
 public class JsonAnsys : MonoBehaviour
 {

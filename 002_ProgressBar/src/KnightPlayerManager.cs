@@ -1,5 +1,4 @@
 using DG.Tweening;
-using SanGuoDWDLL;
 using UnityEngine;
 using UnityEngine.UI;
 

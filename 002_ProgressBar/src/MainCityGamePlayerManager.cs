@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using VALBEZA;
-using SanGuoDWDLL;
 
 /// <summary>
 /// Bomb-card lobby: tier selection, and routing between the wait, game and result sub-panels.

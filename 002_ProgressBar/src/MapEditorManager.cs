@@ -4,7 +4,7 @@ using System.IO;
 using System.Xml;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using SanGuoStruct;
+using static SanGuoStruct;
 using LitJson;
 using UnityEngine.EventSystems;
 
@@ -309,7 +309,7 @@ public class MapEditorManager : MonoBehaviour
         {
             GameObject go = Instantiate(PlayerPrefab, PlayerPosition);
  
-            PlayerInfo info = listplayer[item];
+            SanGuoStruct.PlayerInfo info = listplayer[item];
             ProfessionInfo professioninfo = gamedata.getprofession(info.ProfessionID);
             // Type 1 uses the enemy icon set, any other type the player set; a missing icon leaves
             // the prefab's sprite.
@@ -343,7 +343,7 @@ public class MapEditorManager : MonoBehaviour
         int key = int.Parse(go.name);
         if (CreatePlayer.isOn)
         {
-            PlayerInfo p = new PlayerInfo();
+            SanGuoStruct.PlayerInfo p = new SanGuoStruct.PlayerInfo();
             p.Postion = key;
             p.ProfessionID = playerinfo.playerinfo.ProfessionID;
             // X/Y come from the same formula LoadMap uses, so key must be a column-major index
@@ -550,7 +550,7 @@ public class MapEditorManager : MonoBehaviour
                 {
                     if (item.Name.Equals("playerinfo"))
                     {
-                        PlayerInfo p = new PlayerInfo();
+                        SanGuoStruct.PlayerInfo p = new SanGuoStruct.PlayerInfo();
                         p.Postion = int.Parse(item.GetAttribute("key"));
                         p.ProfessionID = int.Parse(item.GetAttribute("ID"));
                         p.Type = int.Parse(item.GetAttribute("Type"));
@@ -641,7 +641,7 @@ public class MapEditorManager : MonoBehaviour
                 {
                     foreach (var a in listplayer.Keys)
                     {
-                        PlayerInfo playerinfo = listplayer[a];
+                        SanGuoStruct.PlayerInfo playerinfo = listplayer[a];
                         if (playerinfo.Type == 0)
                         {
                             playerpos += playerinfo.Postion + ",";
@@ -654,7 +654,7 @@ public class MapEditorManager : MonoBehaviour
                 //保存playerinfo
                 foreach (var a in listplayer.Keys)
                 {
-                    PlayerInfo playerinfo = listplayer[a];
+                    SanGuoStruct.PlayerInfo playerinfo = listplayer[a];
                     XmlElement currentinfo = datainfo.CreateElement("playerinfo");
                     currentinfo.SetAttribute("key", playerinfo.Postion + string.Empty);
                     currentinfo.SetAttribute("ID", playerinfo.ProfessionID + string.Empty);

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using SanGuoStruct;
+using static SanGuoStruct;
 
 /// <summary>
 /// Inspector-facing view of a PlayerInfo; the enum fields mirror ProfessionID so it can be edited
@@ -16,7 +16,7 @@ public class MapPlayerInfo : MonoBehaviour {
     public PlayerName name = PlayerName.士兵;
 
 
-    public PlayerInfo _playerinfo;
+    public SanGuoStruct.PlayerInfo _playerinfo;
 
     /// <summary>
     /// Casts the same ProfessionID into every profession enum, so each field holds the raw id
@@ -38,7 +38,7 @@ public class MapPlayerInfo : MonoBehaviour {
     /// Reading writes the inspector enums back into _playerinfo and returns a new PlayerInfo;
     /// equiplist is assigned by reference, not cloned.
     /// </summary>
-    public PlayerInfo playerinfo
+    public SanGuoStruct.PlayerInfo playerinfo
     {
         get
         {
@@ -66,7 +66,7 @@ public class MapPlayerInfo : MonoBehaviour {
             }
             _playerinfo.Type = (int)type;
             _playerinfo.InfoId = (int)name;
-            return new PlayerInfo
+            return new SanGuoStruct.PlayerInfo
             {
                 Postion = _playerinfo.Postion,
                 ProfessionID = _playerinfo.ProfessionID,

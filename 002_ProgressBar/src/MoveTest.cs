@@ -4,7 +4,7 @@ using DG.Tweening;
 /// <summary>
 /// Plays movement tweens through movepostion, then a looping rotation.
 /// </summary>
-public class Movetest : MonoBehaviour
+public class MoveTest : MonoBehaviour
 {
     public Vector3[] movepostion;
     public Vector3 moveRotate;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SanGuoStruct;
-using GameStructs;
+using static SanGuoStruct;
+using static GameStructs;
 
 public class PlayerEquipPrefabManager : MonoBehaviour
 {
@@ -16,7 +16,7 @@ public class PlayerEquipPrefabManager : MonoBehaviour
     /// All slots are reset with equip id 0 first, so slots beyond the player's equip list show the
     /// colour for id 0.
     /// </summary>
-    public void UpdateUI(PlayerInfo playerinfo)
+    public void UpdateUI(SanGuoStruct.PlayerInfo playerinfo)
     {
         for(int num=0;num<EquipsType.Length;num++)
         {

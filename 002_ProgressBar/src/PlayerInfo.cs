@@ -784,7 +784,7 @@ public class PlayerInfo : MonoBehaviour
     /// </summary>
     void Delay()
     {
-        if (SanGuoManager.instance.GameTurnType == SanGuoManager.TurnType.player&&PlayerMoveType==SanGuoStruct.PlayerType.Player)
+        if (SanGuoManager.instance.GameTurnType == SanGuoManager.TurnState.Player&&PlayerMoveType==SanGuoStruct.PlayerType.Player)
         {
             SanGuoStruct.ProfessionInfo professioninfo = SanGuoManager.instance.gamedata.getprofession(PlayerProfession);
             if (PlayerNextEXP != 0 && PlayerEXP >= PlayerNextEXP)

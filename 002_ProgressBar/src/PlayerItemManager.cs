@@ -1,5 +1,5 @@
-using GameStructs;
-using SanGuoStruct;
+using static GameStructs;
+using static SanGuoStruct;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

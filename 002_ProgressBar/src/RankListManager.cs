@@ -150,19 +150,3 @@ public class RankListManager : ManageBase
     }
 
 }
-
-
-public class RankListInfo : MonoBehaviour
-{
-    public Image Icon;
-    public Text ranktext;
-    public Text nametext;
-    public Text pointtext;
-
-    public void UpdateUI(RankListManager.RankItem item)
-    {
-        ranktext.text = item.rank + "";
-        nametext.text = item.name + "";
-        pointtext.text = item.point + "";
-    }
-}

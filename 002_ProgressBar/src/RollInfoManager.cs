@@ -1,5 +1,5 @@
 using UnityEngine;
-using SanGuoStruct;
+using static SanGuoStruct;
 using System.Collections.Generic;
 /// <summary>
 /// Two-level weighted lottery: a main table picks a sub-table id, then the sub-table picks the item

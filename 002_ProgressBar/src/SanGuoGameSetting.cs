@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SanGuoStruct;
+using static SanGuoStruct;
 
 /// <summary>
 /// Settings panel. Every button is routed through OnButtonClick by its GameObject name, so renaming

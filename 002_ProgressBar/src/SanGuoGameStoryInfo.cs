@@ -4,8 +4,7 @@ using UnityEngine.UI;
 using LitJson;
 using System.Collections.Generic;
 using DG.Tweening;
-using SanGuoStruct;
-using com.ootii.Messages;
+using static SanGuoStruct;
 
 /// <summary>
 /// Plays a map's story entries in key order through the typewriter. Each finished entry calls

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SanGuoDWDLL;
 using VALBEZA;
 /// <summary>
 /// Grid search helper over SanGuoManager.instance.Nodelist, indexed [x, y] with x in [0, line) and

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SanGuoDWDLL;
 using VALBEZA;
 /// <summary>
 /// Roster keyed by uuid. Every change is written back to PlayerPrefs as JSON through

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SanGuoDWDLL;
 using VALBEZA;
 /// <summary>
 /// Promotion panel. A mask grows to open it, then the soldier picks one of up to three classes and

@@ -1,6 +1,5 @@
 using UnityEngine;
 using VALBEZA;
-using SanGuoDWDLL;
 
 /// <summary>
 /// Sprite sets loaded from Resources when the game starts. Each asset must exist, or Init hits a

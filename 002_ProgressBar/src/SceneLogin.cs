@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SanGuoStruct;
+using static SanGuoStruct;
 using SteamDWDLL;
 
 public class SceneLogin : MonoBehaviour

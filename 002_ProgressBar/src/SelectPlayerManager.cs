@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
-using SanGuoStruct;
+using static SanGuoStruct;
 
 /// <summary>
 /// Paged picker that shows six units per page and caps the number selected at countlimit.

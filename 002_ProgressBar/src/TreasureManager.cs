@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using SanGuoStruct;
-using ScrollView;
-using _3DTouch;
+using static SanGuoStruct;
 
 /// <summary>
 /// Catalogue screen that lays out one tile per equipment definition from game data and shows the

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using SanGuoStruct;
+using static SanGuoStruct;
 using System.Security.Cryptography;
 using System;
 /// <summary>
@@ -18,7 +18,7 @@ public class WareHouseItemManager : MonoBehaviour
     public GameObject HeroPlane;
     public PlayerSelectPrefab[] playerherolist;
     public ItemPrefabManager[] itemlist;
-    List<PlayerInfo> listplayer;
+    List<SanGuoStruct.PlayerInfo> listplayer;
     List<GameObject> listplayerprefab = new List<GameObject>();
     List<PlayerItemInfo> listequip;
     /// <summary>
@@ -92,7 +92,7 @@ public class WareHouseItemManager : MonoBehaviour
         {
             if (overbc.uuid != 0)
             {
-                PlayerInfo player = SanGuoManager.instance.playermanager.GetPlayerInfo(overbc.uuid);
+                SanGuoStruct.PlayerInfo player = SanGuoManager.instance.playermanager.GetPlayerInfo(overbc.uuid);
                 UpdatePlayerEquipUI(player.equiplist);
                 playeruuid = overbc.uuid;
             }
@@ -317,7 +317,7 @@ public class WareHouseItemManager : MonoBehaviour
     }
     public void ItemUse()
     {
-        PlayerInfo player = SanGuoManager.instance.playermanager.GetPlayerInfo(playeruuid);
+        SanGuoStruct.PlayerInfo player = SanGuoManager.instance.playermanager.GetPlayerInfo(playeruuid);
         PlayerItemInfo playeritem= SanGuoManager.instance.mainCityManager.playerItemManager.GetPlayerItemInfo(itemuid);
         ItemInfo iteminfo = SanGuoManager.instance.gamedata.getItemInfo(itemuid);
 
@@ -362,7 +362,7 @@ public class WareHouseItemManager : MonoBehaviour
     /// </summary>
     public void Unload()
     {
-        PlayerInfo player = SanGuoManager.instance.playermanager.GetPlayerInfo(playeruuid);
+        SanGuoStruct.PlayerInfo player = SanGuoManager.instance.playermanager.GetPlayerInfo(playeruuid);
         PlayerEquipInfo equip = SanGuoManager.instance.mainCityManager.playerEquipManager.GetPlayerEquipInfo(itemuid);
         if (player.equiplist != null)
         {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using SanGuoStruct;
+using static SanGuoStruct;
 using System.Security.Cryptography;
 using System;
 /// <summary>
@@ -19,7 +19,7 @@ public class WareHouseManager : MonoBehaviour
     public GameObject EquipPlane;
     public ItemPrefabManager[] playerequiplist;
     public ItemPrefabManager[] equiplist;
-    List<PlayerInfo> listplayer;
+    List<SanGuoStruct.PlayerInfo> listplayer;
     List<GameObject> listplayerprefab = new List<GameObject>();
     List<PlayerEquipInfo> listequip;
     public TipManager tips;
@@ -54,7 +54,7 @@ public class WareHouseManager : MonoBehaviour
         {
             if (overbc.uuid != 0)
             {
-                PlayerInfo player = SanGuoManager.instance.playermanager.GetPlayerInfo(overbc.uuid);
+                SanGuoStruct.PlayerInfo player = SanGuoManager.instance.playermanager.GetPlayerInfo(overbc.uuid);
                 UpdatePlayerEquipUI(player.equiplist);
                 playeruuid = overbc.uuid;
             }
@@ -287,7 +287,7 @@ public class WareHouseManager : MonoBehaviour
     }
     public void SetUp()
     {
-        PlayerInfo player = SanGuoManager.instance.playermanager.GetPlayerInfo(playeruuid);
+        SanGuoStruct.PlayerInfo player = SanGuoManager.instance.playermanager.GetPlayerInfo(playeruuid);
         PlayerEquipInfo equip = SanGuoManager.instance.mainCityManager.playerEquipManager.GetPlayerEquipInfo(equipuid);
         EquipItemInfo playeritem = SanGuoManager.instance.gamedata.getEquipItemInfo(equip.equipid);
         if (player.equiplist == null)
@@ -332,7 +332,7 @@ public class WareHouseManager : MonoBehaviour
     }
     public void Unload()
     {
-        PlayerInfo player = SanGuoManager.instance.playermanager.GetPlayerInfo(playeruuid);
+        SanGuoStruct.PlayerInfo player = SanGuoManager.instance.playermanager.GetPlayerInfo(playeruuid);
         PlayerEquipInfo equip = SanGuoManager.instance.mainCityManager.playerEquipManager.GetPlayerEquipInfo(equipuid);
         if(player.equiplist!=null)
         {
@@ -360,7 +360,7 @@ public class WareHouseManager : MonoBehaviour
     }
     public void ItemSell()
     {
-        PlayerInfo player = SanGuoManager.instance.playermanager.GetPlayerInfo(playeruuid);
+        SanGuoStruct.PlayerInfo player = SanGuoManager.instance.playermanager.GetPlayerInfo(playeruuid);
         PlayerEquipInfo equip = SanGuoManager.instance.mainCityManager.playerEquipManager.GetPlayerEquipInfo(equipuid);
 
         // Guards against a lookup that returns an empty record, in which case nothing is credited
