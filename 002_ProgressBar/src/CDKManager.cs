@@ -40,7 +40,7 @@ public class CDKManager : MonoBehaviour {
 	public IEnumerator GetCDK()
 	{
 		UnityEngine.Debug.Log ("GetCDK");
-		string url = "http://203.0.113.10:26090/send_mail/houtai/qwdqwdqwdqwd";
+		string url = "http://" + SanGuoManager.instance.dataNet.loginIP + ":26090/send_mail/houtai/qwdqwdqwdqwd";
 		WWWForm form = new WWWForm ();
 		form.AddField ("deviceid", SanGuoManager.instance.GetDeviceId());
 		form.AddField ("cdk", Input.text);

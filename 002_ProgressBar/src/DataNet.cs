@@ -9,7 +9,7 @@ public class DataNet
 	private bool isConnect;
 	private sbyte sessionCloseType;
 
-    public string loginIP = "203.0.113.10";
+    public string loginIP = System.Environment.GetEnvironmentVariable("GAME_SERVER_IP") ?? "203.0.113.10";
     public int loginPort = 26000;
 
     public void Init()

@@ -31,7 +31,7 @@ public class HttpTest : MonoBehaviour {
        
 
         Debug.Log("CheckLogin");
-        string url = "http://203.0.113.10:" + port + "/send_mail/houtai/qwdqwdqwdqwd";
+        string url = "http://" + new DataNet().loginIP + ":" + port + "/send_mail/houtai/qwdqwdqwdqwd";
         WWWForm form = new WWWForm();
         form.AddField("to_user_id", ID);
         form.AddField("from_user_id", fromid);

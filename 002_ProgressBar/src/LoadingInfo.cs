@@ -13,7 +13,7 @@ public class LoadingInfo {
 
     public LoadingInfo(string _address, string _fileName, int _version, int _type)
     {
-        address = "http://203.0.113.10/bxsg_conf/";
+        address = "http://" + SanGuoManager.instance.dataNet.loginIP + "/bxsg_conf/";
         fileName = _fileName;
         version = _version;
         type = _type;

@@ -182,7 +182,7 @@ public class MainUIPlayerInfo : ManagerBase
         Debug.Log("CheckLogin");
         // Sends the player id and the typed code as form fields; the reply is JSON with result and
         // list.
-        string url = "http://203.0.113.10:20090/send_mail/houtai/qwdqwdqwdqwd";
+        string url = "http://" + SanGuoManager.instance.dataNet.loginIP + ":20090/send_mail/houtai/qwdqwdqwdqwd";
         WWWForm form = new WWWForm();
         form.AddField("playerid", GetQuick());
         form.AddField("cdk", CDKInpu.text);

@@ -95,8 +95,8 @@ public class NetMgr : MonoBehaviour
         isConnect = true;
         // Must be set before CurrentService creates a LoginService, because the constructor reads
         // them.
-        NetService.host = "203.0.113.10";
-        NetService.port = 26000;
+        NetService.host = SanGuoManager.instance.dataNet.loginIP;
+        NetService.port = SanGuoManager.instance.dataNet.loginPort;
         NetService.ipType = AddressFamily.InterNetwork;
 
         NetService.LoginService.CurrentService().StartService();

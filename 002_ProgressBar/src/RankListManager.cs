@@ -66,7 +66,7 @@ public class RankListManager : ManageBase
     IEnumerator GetRankList()
     {
         Debug.Log("GetRankList");
-        string url = "http://203.0.113.10:20090/ranklist/houtai/qwdqwdqwdqw";
+        string url = "http://" + SanGuoManager.instance.dataNet.loginIP + ":20090/ranklist/houtai/qwdqwdqwdqw";
         WWWForm form = new WWWForm();
         form.AddField("accountid", SanGuoManager.instance.GetQuickName());
         WWW getData = new WWW(url, form);

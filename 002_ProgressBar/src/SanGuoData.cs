@@ -90,7 +90,7 @@ public class SanGuoData : MonoBehaviour
     public void InitOffLine()
     {
         //---本地化
-        LoadSelfCSV();
+        LoadSelfCSV(SanGuoManager.instance.resourcesMgr);
        
         SanGuoManager.instance.Init();
     }
@@ -121,14 +121,13 @@ public class SanGuoData : MonoBehaviour
                 MapEditorManager.instance.resourcesMgr.SaveConfigDic(a[0], t);
             }
         }
-        LoadSelfCSV();
+        LoadSelfCSV(MapEditorManager.instance.resourcesMgr);
 
         LoadEditorXml();
     }
     /// <summary>
-    /// Same as EditorInit, but the configs go to SanGuoManager's resource manager. LoadSelfCSV and
-    /// LoadXml read from different managers, so the tables come from MapEditorManager and the stage
-    /// XML comes from SanGuoManager.
+    /// Same as EditorInit, but the configs go to SanGuoManager's resource manager, and LoadSelfCSV
+    /// and LoadXml read them from there.
     /// </summary>
     public void Init2()
     {
@@ -147,15 +146,15 @@ public class SanGuoData : MonoBehaviour
                 SanGuoManager.instance.resourcesMgr.SaveConfigDic(a[0], t);
             }
         }
-        LoadSelfCSV();
+        LoadSelfCSV(SanGuoManager.instance.resourcesMgr);
 
         LoadXml();
     }
     //加载本地CSV文件
-    public void LoadSelfCSV()
+    public void LoadSelfCSV(ResourcesMgr resourcesMgr)
     {
         //天赋技能CSV文件
-        string jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("jineng");
+        string jsonStr = resourcesMgr.GetConfig("jineng");
         Version<SanGuoStruct.Skill> v = new Version<SanGuoStruct.Skill>();
         v = JsonUtility.FromJson<Version<SanGuoStruct.Skill>>(jsonStr);
         // Both this log and the next one throw NullReferenceException when the skill config is
@@ -169,7 +168,7 @@ public class SanGuoData : MonoBehaviour
             i++;
         }
         //职业表
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("zhiye");
+        jsonStr = resourcesMgr.GetConfig("zhiye");
         Version<SanGuoStruct.ProfessionInfo> v_p = new Version<SanGuoStruct.ProfessionInfo>();
         v_p = JsonUtility.FromJson<Version<SanGuoStruct.ProfessionInfo>>(jsonStr);
         foreach (var item in v_p.Data)
@@ -179,7 +178,7 @@ public class SanGuoData : MonoBehaviour
 
 
         //基础表
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("playerinfo");
+        jsonStr = resourcesMgr.GetConfig("playerinfo");
         Version<SanGuoStruct.PlayerBaseInfo> v_pb = new Version<SanGuoStruct.PlayerBaseInfo>();
         v_pb = JsonUtility.FromJson<Version<SanGuoStruct.PlayerBaseInfo>>(jsonStr);
         foreach (var item in v_pb.Data)
@@ -188,7 +187,7 @@ public class SanGuoData : MonoBehaviour
         }
 
         //故事需要展示
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("juqing");
+        jsonStr = resourcesMgr.GetConfig("juqing");
         Version<SanGuoStruct.StoryBaseInfo> v_story = new Version<SanGuoStruct.StoryBaseInfo>();
         v_story = JsonUtility.FromJson<Version<SanGuoStruct.StoryBaseInfo>>(jsonStr);
         foreach (var item in v_story.Data)
@@ -212,7 +211,7 @@ public class SanGuoData : MonoBehaviour
         }
 
         //创建章节CSV文件
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("map");
+        jsonStr = resourcesMgr.GetConfig("map");
         Version<SanGuoStruct.MapBase> v1 = new Version<SanGuoStruct.MapBase>();
         v1 = JsonUtility.FromJson<Version<SanGuoStruct.MapBase>>(jsonStr);
         foreach (var item in v1.Data)
@@ -223,7 +222,7 @@ public class SanGuoData : MonoBehaviour
         }
 
         //创建活动
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("mapextra");
+        jsonStr = resourcesMgr.GetConfig("mapextra");
         Version<SanGuoStruct.MapBase> v3 = new Version<SanGuoStruct.MapBase>();
         v3 = JsonUtility.FromJson<Version<SanGuoStruct.MapBase>>(jsonStr);
         foreach (var item in v3.Data)
@@ -231,7 +230,7 @@ public class SanGuoData : MonoBehaviour
             mapextralist.Add(item.mapidx, item);
         }
 
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("addplayer");
+        jsonStr = resourcesMgr.GetConfig("addplayer");
         Version<SanGuoStruct.AddPlayerInfo> v4 = new Version<SanGuoStruct.AddPlayerInfo>();
         v4 = JsonUtility.FromJson<Version<SanGuoStruct.AddPlayerInfo>>(jsonStr);
         // Extra heroes for a stage are grouped by mapid. Unlike the other tables, duplicates are
@@ -257,14 +256,14 @@ public class SanGuoData : MonoBehaviour
         }
 
 
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("equip");
+        jsonStr = resourcesMgr.GetConfig("equip");
         Version<SanGuoStruct.EquipItemInfo> v2 = new Version<SanGuoStruct.EquipItemInfo>();
         v2 = JsonUtility.FromJson<Version<SanGuoStruct.EquipItemInfo>>(jsonStr);
         foreach (var item in v2.Data)
         {
             equiplist.Add(item.id, item);
         }
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("item");
+        jsonStr = resourcesMgr.GetConfig("item");
         Version<SanGuoStruct.ItemInfo> v_item = new Version<SanGuoStruct.ItemInfo>();
         v_item = JsonUtility.FromJson<Version<SanGuoStruct.ItemInfo>>(jsonStr);
         foreach (var item in v_item.Data)
@@ -272,7 +271,7 @@ public class SanGuoData : MonoBehaviour
             itemlist.Add(item.id, item);
         }
 
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("version");
+        jsonStr = resourcesMgr.GetConfig("version");
         Version<SanGuoStruct.VersionInfo> v_version = new Version<SanGuoStruct.VersionInfo>();
         v_version = JsonUtility.FromJson<Version<SanGuoStruct.VersionInfo>>(jsonStr);
         foreach (var item in v_version.Data)
@@ -281,7 +280,7 @@ public class SanGuoData : MonoBehaviour
             versionlist.Add(item.version, item);
         }
 
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("help");
+        jsonStr = resourcesMgr.GetConfig("help");
         Version<SanGuoStruct.HelpInfo> v_help = new Version<SanGuoStruct.HelpInfo>();
         v_help = JsonUtility.FromJson<Version<SanGuoStruct.HelpInfo>>(jsonStr);
         foreach (var item in v_help.Data)
@@ -289,7 +288,7 @@ public class SanGuoData : MonoBehaviour
             helplist.Add(item.id, item);
         }
 
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("activity");
+        jsonStr = resourcesMgr.GetConfig("activity");
         Version<SanGuoStruct.ActivityInfo> v_active = new Version<SanGuoStruct.ActivityInfo>();
         v_active = JsonUtility.FromJson<Version<SanGuoStruct.ActivityInfo>>(jsonStr);
         foreach (var item in v_active.Data)
@@ -297,7 +296,7 @@ public class SanGuoData : MonoBehaviour
             activitylist.Add(item.id, item);
         }
 
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("lotterymainpool");
+        jsonStr = resourcesMgr.GetConfig("lotterymainpool");
         Version<SanGuoStruct.LotteryMain> v_lottery_main = new Version<SanGuoStruct.LotteryMain>();
         v_lottery_main = JsonUtility.FromJson<Version<SanGuoStruct.LotteryMain>>(jsonStr);
         foreach (var item in v_lottery_main.Data)
@@ -306,7 +305,7 @@ public class SanGuoData : MonoBehaviour
             lotterymainlist.Add(item);
         }
 
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("lotterysubpool");
+        jsonStr = resourcesMgr.GetConfig("lotterysubpool");
         Version<SanGuoStruct.LotterySub> v_lottery_sub = new Version<SanGuoStruct.LotterySub>();
         v_lottery_sub = JsonUtility.FromJson<Version<SanGuoStruct.LotterySub>>(jsonStr);
         foreach (var item in v_lottery_sub.Data)
@@ -314,7 +313,7 @@ public class SanGuoData : MonoBehaviour
             lotterysublist.Add(item);
         }
 
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("alert");
+        jsonStr = resourcesMgr.GetConfig("alert");
         Version<SanGuoStruct.AlertInfo> v_alert = new Version<SanGuoStruct.AlertInfo>();
         v_alert = JsonUtility.FromJson<Version<SanGuoStruct.AlertInfo>>(jsonStr);
         foreach (var item in v_alert.Data)
@@ -323,14 +322,14 @@ public class SanGuoData : MonoBehaviour
             alertlist.Add(item.idx, item);
         }
 
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("card");
+        jsonStr = resourcesMgr.GetConfig("card");
         Version<SanGuoStruct.CardInfo> v_card = new Version<SanGuoStruct.CardInfo>();
         v_card = JsonUtility.FromJson<Version<SanGuoStruct.CardInfo>>(jsonStr);
         foreach (var item in v_card.Data)
         {
             cardlist.Add(item.id, item);
         }
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("ad");
+        jsonStr = resourcesMgr.GetConfig("ad");
         Version<SanGuoStruct.AdInfo> v_ad = new Version<SanGuoStruct.AdInfo>();
         v_ad = JsonUtility.FromJson<Version<SanGuoStruct.AdInfo>>(jsonStr);
         foreach (var item in v_ad.Data)
@@ -338,7 +337,7 @@ public class SanGuoData : MonoBehaviour
             adlist.Add(item.id, item);
         }
 
-        jsonStr = MapEditorManager.instance.resourcesMgr.GetConfig("groupselect");
+        jsonStr = resourcesMgr.GetConfig("groupselect");
         Version<SanGuoStruct.GroupSelectInfo> v_group = new Version<SanGuoStruct.GroupSelectInfo>();
         v_group = JsonUtility.FromJson<Version<SanGuoStruct.GroupSelectInfo>>(jsonStr);
         foreach (var item in v_group.Data)

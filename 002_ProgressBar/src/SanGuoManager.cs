@@ -142,6 +142,7 @@ public class SanGuoManager : MonoBehaviour
         playerMoneyManager.Init();
         dataMgr = new DataMgr();
         dataMgr.Init();
+        dataNet = new DataNet();
         resourcesMgr = new ResourcesMgr();
         resourcesMgr.Init(traceMgr, LoadingDef.VIDEO_TYPE.URL);
         StartCoroutine(GetResourceList());
@@ -1758,7 +1759,7 @@ public class SanGuoManager : MonoBehaviour
     public IEnumerator GetCDK()
     {
         Debug.Log("CheckLogin");
-        string url = "http://203.0.113.10:20090/send_mail/houtai/qwdqwdqwdqwd";
+        string url = "http://" + dataNet.loginIP + ":20090/send_mail/houtai/qwdqwdqwdqwd";
         WWWForm form = new WWWForm();
         WWW getData = new WWW(url, form);
         yield return getData;
@@ -1775,7 +1776,7 @@ public class SanGuoManager : MonoBehaviour
     public IEnumerator GetRankList()
     {
         Debug.Log("GetRankList");
-        string url = "http://192.168.13.34:25090/ranklist/houtai/qwdqwdqwdqw";
+        string url = "http://" + dataNet.loginIP + ":25090/ranklist/houtai/qwdqwdqwdqw";
         WWWForm form = new WWWForm();
         form.AddField("accountid", GetQuickName());
         WWW getData = new WWW(url, form);
@@ -1793,7 +1794,7 @@ public class SanGuoManager : MonoBehaviour
     {
         Debug.Log("GetResourceList");
 
-        string url = "http://203.0.113.10:26090/get_gameresource/houtai/qwdqwdqwdqw";
+        string url = "http://" + dataNet.loginIP + ":26090/get_gameresource/houtai/qwdqwdqwdqw";
         WWWForm form = new WWWForm();
         form.AddField("accountid", GetQuickName());
         WWW getData = new WWW(url, form);
@@ -1820,7 +1821,7 @@ public class SanGuoManager : MonoBehaviour
     }
     public IEnumerator GetAccountOpen()
     {
-        string url = "http://203.0.113.10:26090/account_open/houtai/qwdqwdqwdqw";
+        string url = "http://" + dataNet.loginIP + ":26090/account_open/houtai/qwdqwdqwdqw";
         WWWForm form = new WWWForm();
         form.AddField("deviceid", GetDeviceId());
         WWW getData = new WWW(url, form);
@@ -1858,7 +1859,7 @@ public class SanGuoManager : MonoBehaviour
     public IEnumerator UpdateRankList()
     {
         Debug.Log("CheckLogin");
-        string url = "http://203.0.113.10:20090/rankupdate/houtai/qwdqwdqwdqwd";
+        string url = "http://" + dataNet.loginIP + ":20090/rankupdate/houtai/qwdqwdqwdqwd";
         Debug.Log("游戏结束 " + turn + " " + sanguoOptionManager.toppoint);
         WWWForm form = new WWWForm();
         form.AddField("accountid", GetQuick());

@@ -19,7 +19,7 @@ public class SocketHelper
     private SocketHelper()
     {
         socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-        IPAddress ip = IPAddress.Parse("192.168.13.34");
+        IPAddress ip = IPAddress.Parse(new DataNet().loginIP);
         IPEndPoint ipEndPoint = new IPEndPoint(ip, 22000);
         //异步连接, 连接成功调用connectCallback方法
         IAsyncResult result = socket.BeginConnect(ipEndPoint, new AsyncCallback(ConnectCallback), socket);

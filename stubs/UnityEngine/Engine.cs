@@ -24,6 +24,8 @@ namespace UnityEngine
         internal static bool loading;
         static int fillDepth;
         static float fixedTime;
+        /// <summary>Array lengths the scene gives ("Script.field"); any other array holds 16.</summary>
+        internal static readonly Dictionary<string, int> sizes = new Dictionary<string, int>();
 
         class Invocation
         {
@@ -261,7 +263,7 @@ namespace UnityEngine
                     continue;
                 }
                 object y = top.Current;
-                if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
+                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { c.stack.Push(nested); continue; }
                 c.wait = y;
                 if (y is WaitForSeconds w) c.waitUntil = Time.time + w.seconds;
                 return;
@@ -419,12 +421,13 @@ namespace UnityEngine
 
         static object Make(Component owner, Type type, string name)
         {
-            if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            if ((type.IsArray && type.GetArrayRank() == 1) || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
             {
                 Type et = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
                 if (!(IsScript(et) || (IsUnity(et) && typeof(Object).IsAssignableFrom(et)))) return null;
-                IList items = type.IsArray ? Array.CreateInstance(et, 16) : (IList)Activator.CreateInstance(type);
-                for (int i = 0; i < 16; i++)
+                if (!sizes.TryGetValue(owner.GetType().Name + "." + name, out int count)) count = 16;
+                IList items = type.IsArray ? Array.CreateInstance(et, count) : (IList)Activator.CreateInstance(type);
+                for (int i = 0; i < count; i++)
                 {
                     object item = MakeOne(owner, et, name + "_" + i);
                     if (type.IsArray) items[i] = item; else items.Add(item);

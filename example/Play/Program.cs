@@ -1,0 +1,98 @@
+// The host's part, and no more: loads a scene (the list of the scripts it holds), runs its frames
+// and plays the player's typed commands on it (../shared/DESIGN.md, "The start").
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static class Play
+{
+    /// <summary>The scripts each scene holds; any other name is one script's class name.</summary>
+    public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
+    {
+        ["sanguo"] = new[] {
+            "SanGuoManager", "SanGuoData", "SanGuoProfessionManager", "HeadManager", "SkillManager",
+            "SanGuoResources", "LoadingManager", "SanGuoGameSetting", "SanGuoSelectManager",
+            "SanGuoPlayerManager", "SelectPlayerManager", "TipManager", "SanGuoFigntManager",
+            "KnightManager", "SanguoOptionManager", "PlayerGameResultManager", "LoadingMgr", "TraceMgr",
+            "PlayerMoneyManager", "MainCityManager", "AlertManager", "NetMgr",
+            "ProfessionIntroduceManager", "SanGuoGameStoryInfo", "SanGuoGameProgess",
+            "SanGuoEndLessManager", "GroupSelectManager", "KnightPlayerManager", "ShopManager",
+            "WareHouseManager", "RollInfoManager", "PlayerEquipManager", "PlayerItemManager",
+            "CDKManager", "MainCityGamePlayerManager", "ADManager", "ProfessionIntroducePrefab",
+            "TypeWriter", "TreasureManager", "RankListManager", "SanGuoGameEndlessProgess",
+            "WareHouseItemManager", "BoomCardResultMgr", "BoomCardWaitMgr", "BoomCardGameMgr",
+            "CardPrefab", "BoomPlaneMgr", "BoomCardTurnMgr", "XrayPlaneMgr", "RredictPlaneMgr",
+            "BrokenPlaneMgr", "GivePlaneMgr" },
+        ["merchant"] = new[] {
+            "GameManager", "GameDataManager", "UniyXmlUtil", "DayTaskManager", "TableManager",
+            "PlayerMove", "FindMapManager", "FightManager", "TaskManager" },
+        ["editor"] = new[] { "MapEditorManager", "MapPlayerInfo", "SanGuoData" },
+    };
+
+    /// <summary>
+    /// The lengths of the scene's arrays that the code ties to its own tables (any other holds 16).
+    /// </summary>
+    public static readonly Dictionary<string, int> Sizes = new Dictionary<string, int>
+    {
+        ["BoomCardGameMgr.PlayerHeads"] = 5,
+    };
+
+    /// <summary>Loads the scene: Awake and OnEnable, then the first frame (Start).</summary>
+    public static void Load(string scene)
+    {
+        string[] names = Scenes.TryGetValue(scene, out string[] list) ? list : new[] { scene };
+        Host.Load(names.Select(n => typeof(SanGuoManager).Assembly.GetType(n) ?? throw new ArgumentException("no script " + n)), Sizes);
+        Host.Frames(1);
+    }
+
+    /// <summary>Runs one typed command; returns what it shows, or null for quit.</summary>
+    public static string Run(string line)
+    {
+        string[] w = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0) return "";
+        switch (w[0])
+        {
+            case "frames":
+                Host.Frames(int.Parse(w[1]));
+                return "";
+            case "click":
+                return Host.Click(Script(w[1]), w[2], w.Length > 3 ? w[3] : null) != null ? "" : "nothing active to click";
+            case "tap":
+                return Host.Tap(line.Trim().Substring(4)) != null ? "" : "nothing active named " + line.Trim().Substring(4);
+            case "key":
+                Input.Press(Enum.Parse<KeyCode>(w[1]));
+                Host.Frames(1);
+                return "";
+            case "gui":
+                GUI.pressed = line.Trim().Substring(4);
+                Host.Frames(1);
+                return "";
+            case "type":
+                Host.Type(Script(w[1]), w[2], w.Length > 3 ? w[3] : "");
+                return "";
+            case "show":
+                return string.Join(Environment.NewLine, Host.Show());
+            case "quit":
+                return null;
+            default:
+                return "unknown command " + w[0];
+        }
+    }
+
+    static MonoBehaviour Script(string name) => Host.Script(name) ?? throw new ArgumentException("no script " + name + " in the scene");
+
+    public static void Main(string[] args)
+    {
+        Load(args.Length > 0 ? args[0] : "sanguo");
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string shown;
+            try { shown = Run(line); }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException) { shown = e.Message; }
+            if (shown == null || UnityEngine.Application.quit) break;
+            if (shown.Length > 0) Console.WriteLine(shown);
+        }
+    }
+}
