@@ -29,6 +29,7 @@ public class LoadingManager : MonoBehaviour
     public SanGuoGameProgess sanGuoGameProgess;
     public SanGuoEndLessManager sanGuoEndLessManager;
     public GroupSelectManager groupSelectManager;
+    public MainUIPlayerInfo mainUIPlayerInfo;
 	public Text GameStarText;
 	public Text Introducestart;
 	public Text Introducetext;
@@ -84,6 +85,7 @@ public class LoadingManager : MonoBehaviour
         sanGuoGameProgess.Init();
         sanGuoGameStoryInfo.Init();
         groupSelectManager.Init();
+        mainUIPlayerInfo.Init();
     }
 
 	/// <summary>

@@ -162,6 +162,7 @@ public class MainUIPlayerInfo : ManagerBase
                 break;
             case "cdkconfirm_btn":
                 Debug.Log(CDKInpu.text);
+                StartCoroutine(GetCDK());
                 break;
             case "cdkcancel_btn":
                 CDKPlane.SetActive(false);

@@ -23,7 +23,7 @@ public static class Play
             "TypeWriter", "TreasureManager", "RankListManager", "SanGuoGameEndlessProgess",
             "WareHouseItemManager", "BoomCardResultMgr", "BoomCardWaitMgr", "BoomCardGameMgr",
             "CardPrefab", "BoomPlaneMgr", "BoomCardTurnMgr", "XrayPlaneMgr", "RredictPlaneMgr",
-            "BrokenPlaneMgr", "GivePlaneMgr" },
+            "BrokenPlaneMgr", "GivePlaneMgr", "MainUIPlayerInfo" },
         ["merchant"] = new[] {
             "GameManager", "GameDataManager", "UniyXmlUtil", "DayTaskManager", "TableManager",
             "PlayerMove", "FindMapManager", "FightManager", "TaskManager" },
@@ -36,6 +36,7 @@ public static class Play
     public static readonly Dictionary<string, int> Sizes = new Dictionary<string, int>
     {
         ["BoomCardGameMgr.PlayerHeads"] = 5,
+        ["WareHouseManager.playerequiplist"] = 4,
     };
 
     /// <summary>Loads the scene: Awake and OnEnable, then the first frame (Start).</summary>
@@ -43,6 +44,9 @@ public static class Play
     {
         string[] names = Scenes.TryGetValue(scene, out string[] list) ? list : new[] { scene };
         Host.Load(names.Select(n => typeof(SanGuoManager).Assembly.GetType(n) ?? throw new ArgumentException("no script " + n)), Sizes);
+        // The scene gives each of a hero's equipment slots its part, in the order of EquipPart.
+        if (Host.Script("WareHouseManager") is WareHouseManager w)
+            for (int i = 0; i < w.playerequiplist.Length; i++) w.playerequiplist[i].equipPart = (SanGuoStruct.EquipPart)(i + 1);
         Host.Frames(1);
     }
 
