@@ -143,6 +143,7 @@ public class ShopManager : MonoBehaviour {
 					
 					if(SanGuoManager.instance.playerMoneyManager.ConsumeSliver(this.pricre) == false) {
 						SanGuoManager.instance.alertManager.ShowContent("银币不足");
+						return;
 					}
 					else {
 						
@@ -156,6 +157,7 @@ public class ShopManager : MonoBehaviour {
 				
 					if(SanGuoManager.instance.playerMoneyManager.ConsumeGold(this.pricre) == false) {
 						SanGuoManager.instance.alertManager.ShowContent("金币不足");
+						return;
 					}
 					else {
 						
@@ -171,6 +173,7 @@ public class ShopManager : MonoBehaviour {
 					
 					if(SanGuoManager.instance.playerMoneyManager.ConsumeSliver(this.pricre) == false) {
 						SanGuoManager.instance.alertManager.ShowContent("银币不足");
+						return;
 					}
 					else {
 						
@@ -184,6 +187,7 @@ public class ShopManager : MonoBehaviour {
 					
 					if(SanGuoManager.instance.playerMoneyManager.ConsumeGold(this.pricre) == false) {
 						SanGuoManager.instance.alertManager.ShowContent("金币不足");
+						return;
 					}
 					else {
 						
