@@ -150,9 +150,6 @@ public class GroupSelectManager : ManagerBase
     {
         groupselectlist.Clear();
         string key = SanGuoManager.instance.PlayerPrefsGetString("groupselectlist");
-        // key is cleared right after it is read, so the empty branch always runs and the saved
-        // list is never parsed.
-        key = string.Empty;
         if (key == string.Empty || key == string.Empty)
         {
             
