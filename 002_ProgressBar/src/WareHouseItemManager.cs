@@ -342,7 +342,6 @@ public class WareHouseItemManager : MonoBehaviour
             SanGuoManager.instance.playermanager.UpdatePlayerBasicInfo(player);
             SanGuoManager.instance.mainCityManager.playerItemManager.UseItem(itemuid, 1);
             UpdatePlayerHeroUI();
-            return;
         }else if(iteminfo.type == 4)
         {
             //刷女
@@ -351,7 +350,6 @@ public class WareHouseItemManager : MonoBehaviour
             SanGuoManager.instance.playermanager.UpdatePlayerBasicInfo(player);
             SanGuoManager.instance.mainCityManager.playerItemManager.UseItem(itemuid, 1);
             UpdatePlayerHeroUI();
-            return;
         }
         UpdateItemUI();
    
