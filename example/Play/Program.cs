@@ -39,14 +39,19 @@ public static class Play
         ["WareHouseManager.playerequiplist"] = 4,
     };
 
+    /// <summary>The values the scene's objects hold that the code reads before it sets them.</summary>
+    static void Values()
+    {
+        // The scene gives each of a hero's equipment slots its part, in the order of EquipPart.
+        if (Host.Script("WareHouseManager") is WareHouseManager w)
+            for (int i = 0; i < w.playerequiplist.Length; i++) w.playerequiplist[i].equipPart = (SanGuoStruct.EquipPart)(i + 1);
+    }
+
     /// <summary>Loads the scene: Awake and OnEnable, then the first frame (Start).</summary>
     public static void Load(string scene)
     {
         string[] names = Scenes.TryGetValue(scene, out string[] list) ? list : new[] { scene };
-        Host.Load(names.Select(n => typeof(SanGuoManager).Assembly.GetType(n) ?? throw new ArgumentException("no script " + n)), Sizes);
-        // The scene gives each of a hero's equipment slots its part, in the order of EquipPart.
-        if (Host.Script("WareHouseManager") is WareHouseManager w)
-            for (int i = 0; i < w.playerequiplist.Length; i++) w.playerequiplist[i].equipPart = (SanGuoStruct.EquipPart)(i + 1);
+        Host.Load(names.Select(n => typeof(SanGuoManager).Assembly.GetType(n) ?? throw new ArgumentException("no script " + n)), Sizes, Values);
         Host.Frames(1);
     }
 
