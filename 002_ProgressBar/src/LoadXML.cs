@@ -8,6 +8,8 @@ public class LoadXML : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
+        LoadCSV();
+        LoadXMLWin();
 	}
     /// <summary>
     /// 解析CSV文件

@@ -54,6 +54,7 @@ public class PlayerMove : MonoBehaviour
         // Restarting the repeat is how every step below resets the animation frame rate to
         // spritespeed.
         InvokeRepeating("Move", 0, spritespeed);
+        PlayerMoveStep();
     }
     void CreatImage(Sprite sprite)
     {
@@ -180,8 +181,8 @@ public class PlayerMove : MonoBehaviour
     }
 
     /// <summary>
-    /// The table id is not used; every purchase is for item 1 and adds its isnew value to money
-    /// when count is above zero.
+    /// The table id is not used; every purchase is for item 1 and adds its price to money when
+    /// count is above zero.
     /// </summary>
     public void BuyItem(int id)
     {
@@ -193,7 +194,7 @@ public class PlayerMove : MonoBehaviour
         GameStructs.Item item = GameManager.instance.gamedata.listitem[itemid];
         if (item.count > 0)
         {
-            GameManager.instance.gamedata.playerMoney += item.isnew;
+            GameManager.instance.gamedata.playerMoney += GameManager.instance.daytask.listitem[itemid].price;
             GameManager.instance.gamedata.UpdatePlayerInfo();
             GameManager.instance.gamedata.AddItem(itemid, 0, 1, true);
         }

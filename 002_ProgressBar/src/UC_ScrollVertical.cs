@@ -92,7 +92,7 @@ public class UC_ScrollVertical : MonoBehaviour
                     }
                     itemList.Add(itemArray[i]);
 
-                    itemArray[i].Find("Text").GetComponent<Text>().text = " Item： " + itemArray[i].name + " 数据：" + (listinfo[maxIndex % listinfo.Count]);
+                    itemArray[i].Find("Text").GetComponent<Text>().text = " Item： " + itemArray[i].name + " 数据：" + (listinfo[i % listinfo.Count]);
 
                     UC_ScrollItem item = itemArray[i].gameObject.AddComponent<UC_ScrollItem>();
                     item.SetIndex(i);

@@ -28,6 +28,7 @@ public static class Play
             "GameManager", "GameDataManager", "UniyXmlUtil", "DayTaskManager", "TableManager",
             "PlayerMove", "FindMapManager", "FightManager", "TaskManager" },
         ["editor"] = new[] { "MapEditorManager", "MapPlayerInfo", "SanGuoData" },
+        ["UIFirst"] = new[] { "UIFirst", "UIComUnList" },
     };
 
     /// <summary>
@@ -36,13 +37,38 @@ public static class Play
     public static readonly Dictionary<string, int> Sizes = new Dictionary<string, int>
     {
         ["BoomCardGameMgr.PlayerHeads"] = 5,
+        ["FindMapManager.fight"] = 3,
+        ["TableManager.tables"] = 5,
+        ["UC_ScrollVertical.itemArray"] = 5,
+    };
+
+    /// <summary>
+    /// The values the scene sets in the inspector ("Type.member"), on every component of that type.
+    /// </summary>
+    public static readonly Dictionary<string, object> Values = new Dictionary<string, object>
+    {
+        ["PlayerMove.moveSpeed"] = 200f,
+        ["PlayerMove.PlayerMovePositions"] = new[] {
+            new Vector3(-300, -300, 0), new Vector3(300, -300, 0), new Vector3(0, -200, 0), new Vector3(100, -300, 0),
+            new Vector3(0, 0, 0), new Vector3(100, -200, 0), new Vector3(0, 0, 0) },
+        ["AStarManager.line"] = 8,
+        ["AStarManager.row"] = 8,
+        ["ProgressRadialBehaviour.ProgressSpeed"] = 1f,
+        ["ProgressBarBehaviour.ProgressSpeed"] = 1f,
+        ["UC_ScrollVertical.showcount"] = 5,
+        ["MoveTest.moveRotate"] = new Vector3(0, 0, 360),
+        ["HttpTest.port"] = 20090,
+        ["ScreenShake.isshakeCamera"] = true,
+        ["SkillFXManager.XlineNum"] = 3,
+        ["SkillFXManager.YlineNum"] = 2,
+        ["RawImage.texture"] = new Texture(),
     };
 
     /// <summary>Loads the scene: Awake and OnEnable, then the first frame (Start).</summary>
     public static void Load(string scene)
     {
         string[] names = Scenes.TryGetValue(scene, out string[] list) ? list : new[] { scene };
-        Host.Load(names.Select(n => typeof(SanGuoManager).Assembly.GetType(n) ?? throw new ArgumentException("no script " + n)), Sizes);
+        Host.Load(names.Select(n => typeof(SanGuoManager).Assembly.GetType(n) ?? throw new ArgumentException("no script " + n)), Sizes, Values);
         Host.Frames(1);
     }
 

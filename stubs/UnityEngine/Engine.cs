@@ -26,6 +26,8 @@ namespace UnityEngine
         static float fixedTime;
         /// <summary>Array lengths the scene gives ("Script.field"); any other array holds 16.</summary>
         internal static readonly Dictionary<string, int> sizes = new Dictionary<string, int>();
+        /// <summary>Values the scene gives ("Type.member"), set on each component of that type when it is made.</summary>
+        internal static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         class Invocation
         {
@@ -61,11 +63,12 @@ namespace UnityEngine
 
         // ---- messages ----
 
+        /// <summary>Calls the message; one written as a coroutine is started, as Unity does.</summary>
         internal static void Send(MonoBehaviour b, string message)
         {
             MethodInfo m = MethodOf(b.GetType(), message);
             if (m == null) return;
-            try { m.Invoke(b, null); }
+            try { if (m.Invoke(b, null) is IEnumerator routine) StartCoroutine(b, routine); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
@@ -85,6 +88,13 @@ namespace UnityEngine
             if (type == typeof(Transform) || type == typeof(RectTransform)) return go.transform;
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = go;
+            foreach (var pair in values)
+                if (pair.Key.StartsWith(type.Name + "."))
+                {
+                    string member = pair.Key.Substring(type.Name.Length + 1);
+                    FieldInfo f = type.GetField(member, Any);
+                    if (f != null) f.SetValue(c, pair.Value); else type.GetProperty(member).SetValue(c, pair.Value);
+                }
             go.components.Add(c);
             if (c is MonoBehaviour mb) behaviours.Add(mb);
             if (fill) Fill(c);
