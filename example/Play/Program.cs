@@ -28,6 +28,7 @@ public static class Play
             "GameManager", "GameDataManager", "UniyXmlUtil", "DayTaskManager", "TableManager",
             "PlayerMove", "FindMapManager", "FightManager", "TaskManager" },
         ["editor"] = new[] { "MapEditorManager", "MapPlayerInfo", "SanGuoData" },
+        ["UIFirst"] = new[] { "UIFirst", "UIComUnList" },
     };
 
     /// <summary>
@@ -37,10 +38,35 @@ public static class Play
     {
         ["BoomCardGameMgr.PlayerHeads"] = 5,
         ["WareHouseManager.playerequiplist"] = 4,
+        ["FindMapManager.fight"] = 3,
+        ["TableManager.tables"] = 5,
+        ["UC_ScrollVertical.itemArray"] = 5,
     };
 
-    /// <summary>The values the scene's objects hold that the code reads before it sets them.</summary>
-    static void Values()
+    /// <summary>
+    /// The values the scene sets in the inspector ("Type.member"), on every component of that type.
+    /// </summary>
+    public static readonly Dictionary<string, object> Values = new Dictionary<string, object>
+    {
+        ["PlayerMove.moveSpeed"] = 200f,
+        ["PlayerMove.PlayerMovePositions"] = new[] {
+            new Vector3(-300, -300, 0), new Vector3(300, -300, 0), new Vector3(0, -200, 0), new Vector3(100, -300, 0),
+            new Vector3(0, 0, 0), new Vector3(100, -200, 0), new Vector3(0, 0, 0) },
+        ["AStarManager.line"] = 8,
+        ["AStarManager.row"] = 8,
+        ["ProgressRadialBehaviour.ProgressSpeed"] = 1f,
+        ["ProgressBarBehaviour.ProgressSpeed"] = 1f,
+        ["UC_ScrollVertical.showcount"] = 5,
+        ["MoveTest.moveRotate"] = new Vector3(0, 0, 360),
+        ["HttpTest.port"] = 20090,
+        ["ScreenShake.isshakeCamera"] = true,
+        ["SkillFXManager.XlineNum"] = 3,
+        ["SkillFXManager.YlineNum"] = 2,
+        ["RawImage.texture"] = new Texture(),
+    };
+
+    /// <summary>What else the scene's objects hold, set before Awake.</summary>
+    static void Setup()
     {
         // The scene gives each of a hero's equipment slots its part, in the order of EquipPart.
         if (Host.Script("WareHouseManager") is WareHouseManager w)
@@ -51,7 +77,7 @@ public static class Play
     public static void Load(string scene)
     {
         string[] names = Scenes.TryGetValue(scene, out string[] list) ? list : new[] { scene };
-        Host.Load(names.Select(n => typeof(SanGuoManager).Assembly.GetType(n) ?? throw new ArgumentException("no script " + n)), Sizes, Values);
+        Host.Load(names.Select(n => typeof(SanGuoManager).Assembly.GetType(n) ?? throw new ArgumentException("no script " + n)), Sizes, Values, Setup);
         Host.Frames(1);
     }
 
