@@ -34,9 +34,7 @@ public class MainCityManager : MonoBehaviour
         {
             EventTriggerListener.Get(go.gameObject).onClick = OnButtonClick;
         }
-        // music is on when the stored value is 0, while MainUIPlayerInfo.UpdateSetting treats 1 as
-        // on for the same key.
-        SanGuoGameSettingInfo.music = SanGuoManager.instance.PlayerPrefsGetInt("music") == 0 ? true : false;
+        SanGuoGameSettingInfo.music = SanGuoManager.instance.PlayerPrefsGetInt("music") == 1 ? true : false;
         SanGuoGameSettingInfo.fight = SanGuoManager.instance.PlayerPrefsGetInt("fight") == 1 ? true : false;
         SanGuoGameSettingInfo.auto = SanGuoManager.instance.PlayerPrefsGetInt("auto") == 1 ? true : false;
         SanGuoGameSettingInfo.speed = SanGuoManager.instance.PlayerPrefsGetInt("speed") == 1 ? true : false;

@@ -215,6 +215,10 @@ public class SanGuoGameSetting : MonoBehaviour
         {
             SanGuoGameSettingInfo.fight = setting;
         }
+        SanGuoManager.instance.PlayerPrefsSetInt("music", SanGuoGameSettingInfo.music ? 1 : 0);
+        SanGuoManager.instance.PlayerPrefsSetInt("fight", SanGuoGameSettingInfo.fight ? 1 : 0);
+        SanGuoManager.instance.PlayerPrefsSetInt("auto", SanGuoGameSettingInfo.auto ? 1 : 0);
+        SanGuoManager.instance.PlayerPrefsSetInt("speed", SanGuoGameSettingInfo.speed ? 1 : 0);
     }
 
     private void UpdateSelect()
@@ -231,12 +235,6 @@ public class SanGuoGameSetting : MonoBehaviour
         {
             ConfirmSelect.transform.localPosition = ConfirmSelectPos[SanGuoGameSettingInfo.fight ? 0 : 1];
         }
-        // These values are written when the confirm panel opens, before Confirm or Cancel changes
-        // them. A new choice is stored only the next time this runs.
-        SanGuoManager.instance.PlayerPrefsSetInt("music", SanGuoGameSettingInfo.music ? 1 : 0);
-        SanGuoManager.instance.PlayerPrefsSetInt("fight", SanGuoGameSettingInfo.fight ? 1 : 0);
-        SanGuoManager.instance.PlayerPrefsSetInt("auto", SanGuoGameSettingInfo.auto ? 1 : 0);
-        SanGuoManager.instance.PlayerPrefsSetInt("speed", SanGuoGameSettingInfo.speed ? 1 : 0);
     }
 
     public void OpenPanel()

@@ -439,6 +439,7 @@ public class SanGuoManager : MonoBehaviour
         }
         sanguoOptionManager.PointClear();
         turn = 0;
+        GameTurnType = TurnState.Player;
     }
     private string GetTimeStamp()
     {
@@ -480,6 +481,7 @@ public class SanGuoManager : MonoBehaviour
                     enemyhead.UpdateUI(manager.playerinfo);
                     SelectPlayerinfo.PlayerActionState = SanGuoStruct.PlayerState.End;
                     instance.skillmanager.UseSkill(manager.playerinfo.PostionX, manager.playerinfo.PostionY, 66, SelectPlayerinfo);
+                    instance.skillmanager.finishdelege = new SkillManager.Finish(SelectPlayerinfo.AtkFinish);
                     return;
                 }
             }

@@ -156,13 +156,12 @@ public class SanGuoPathManager : MonoBehaviour
         while (openSet.Count > 0)
         {
             // The open set is a plain list scanned linearly, so each pick costs O(n). A candidate
-            // replaces the current one only if its fCost is no greater and its hCost is strictly
-            // less.
+            // replaces the current one when its fCost is lower, or equal with a lower hCost.
             FloorManager currentNode = openSet[0];
             for (int i = 0, count = openSet.Count; i < count; i++)
             {
 
-                if (openSet[i].fCost <= currentNode.fCost && openSet[i].hCost < currentNode.hCost)
+                if (openSet[i].fCost < currentNode.fCost || openSet[i].fCost == currentNode.fCost && openSet[i].hCost < currentNode.hCost)
                 {
                     currentNode = openSet[i];
                 }
@@ -224,7 +223,7 @@ public class SanGuoPathManager : MonoBehaviour
             for (int i = 0, count = openSet.Count; i < count; i++)
             {
 
-                if (openSet[i].fCost <= currentNode.fCost && openSet[i].hCost < currentNode.hCost)
+                if (openSet[i].fCost < currentNode.fCost || openSet[i].fCost == currentNode.fCost && openSet[i].hCost < currentNode.hCost)
                 {
                     currentNode = openSet[i];
                 }

@@ -121,6 +121,8 @@ public class SelectPlayerManager : MonoBehaviour {
 		
 		index = 0;
 		
+		listselect.Clear();
+		
 		listplayer = list;
 		
 		countlimit = count;
