@@ -32,6 +32,17 @@ namespace Game.Tests
                 "click LoadingManager btns " + hard, "frames 20", "click LoadingManager btns Skip", "frames 600");
         }
 
+        /// <summary>Loads the scene and builds a stage's map straight away, as the story's end does.</summary>
+        static void Map(int mapid = 1, int hard = 0, System.Action saved = null)
+        {
+            Scenes.Load("sanguo", saved);
+            Scenes.Run("frames 100");
+            M.mapid = mapid;
+            M.hardtype = hard;
+            M.CheckPlayerCount();
+            Scenes.Run("frames 100");
+        }
+
         [Fact]
         public void NewCampaignPlaysTheStoryPicksTheHeroesAndBuildsTheMap()
         {
@@ -142,6 +153,123 @@ namespace Game.Tests
             Assert.Equal("黄巾之乱", M.MapNameText.text);
             Assert.Equal("关羽", Unit(7).PlayerName);
             Assert.Equal(3, Unit(7).PlayerEXP);
+        }
+
+        [Fact]
+        public void PathFinderGivesTheShortestPathAcrossTheFord()
+        {
+            Map();
+            var finder = new SanGuoPathManager(16, 6);
+            Assert.Equal(6, finder.FindingPathIgnorePlayer(Tile(32), Tile(63)).Count);
+            M.CheckClear();
+            Assert.Equal(6, finder.FindingPath(Tile(32), Tile(63)).Count);
+        }
+
+        [Fact]
+        public void HitsTakeDefenceAndDifficultyAndAKillGivesExpAndPoints()
+        {
+            Map(hard: 2);
+            Assert.Equal(23, Unit(32).DEF(Unit(8).PlayerATK, 8));
+            Assert.Equal(107, Unit(32).PlayerHP);
+            Unit(32).PlayerHP = 1;
+            Scenes.Run("tap 8", "click SanGuoSelectManager btns Move", "tap 26", "frames 200");
+            Assert.Null(Unit(32));
+            Assert.Equal(3 + 6, Unit(26).PlayerEXP);
+            Assert.Equal(2, M.sanguoOptionManager.point);
+        }
+
+        [Fact]
+        public void SkillsHitTheTilesOfTheirPlace()
+        {
+            Map();
+            Unit(9).UseSkill(5, Unit(32));
+            Assert.Equal((110, 80, 100), (Unit(32).PlayerHP, Unit(33).PlayerHP, Unit(37).PlayerHP));
+            Unit(7).UseSkill(2, Unit(32));
+            Assert.Equal(110, Unit(32).PlayerHP);
+        }
+
+        [Fact]
+        public void AChosenTargetOfSeveralEndsItsAttackersTurn()
+        {
+            Map();
+            Tile(14).AddPlayerInfo(Unit(32));
+            Tile(32).RemovePlayerInfo();
+            Tile(2).AddPlayerInfo(Unit(37));
+            Tile(37).RemovePlayerInfo();
+            Scenes.Run("tap 8", "click SanGuoSelectManager btns Atk");
+            Assert.Equal(2, Tile(14).Type);
+            Scenes.Run("tap 14", "frames 100");
+            Assert.Equal(95, Unit(14).PlayerHP);
+            Assert.Contains(M.playermanager.GetPlayerList(), p => p.InfoId == 8);
+            Assert.Empty(Scenes.Exceptions());
+        }
+
+        [Fact]
+        public void PromotionComesAtItsExpAndAClassWithOneNextClassTakesIt()
+        {
+            Map();
+            Scenes.Run("tap 8", "click SanGuoSelectManager btns Move", "tap 26", "frames 100");
+            Assert.Equal((3, 40), (Unit(26).PlayerEXP, Unit(26).PlayerProfession));
+            Scenes.Run("tap 9", "click SanGuoSelectManager btns Move", "tap 27", "frames 100");
+            Assert.Equal((30, 68, 120), (Unit(27).PlayerEXP, Unit(27).PlayerProfession, Unit(27).PlayerHP));
+            Assert.Equal(0, Unit(27).PlayerNextEXP);
+        }
+
+        [Fact]
+        public void ALossOnTheEnemysTurnShowsTheResultAndTheNextMapStartsWithThePlayer()
+        {
+            Map();
+            M.PlayerQuit(8, SanGuoStruct.PlayerType.Player);
+            M.PlayerQuit(9, SanGuoStruct.PlayerType.Player);
+            Unit(7).PlayerHP = 1;
+            Scenes.Run("tap 7", "click SanGuoSelectManager btns Move", "tap 20", "frames 300");
+            Assert.True(M.playerGameResultManager.ResultLosePlane.activeInHierarchy);
+            Assert.Equal(SanGuoManager.TurnState.Enemy, M.GameTurnType);
+            Scenes.Run("click PlayerGameResultManager btns loseconfirm_btn", "click SanGuoGameProgess selectgame selectgame_0",
+                "click SanGuoGameProgess btns hard1", "frames 700");
+            Assert.Equal((0, SanGuoManager.TurnState.Player), (M.turn, M.GameTurnType));
+            Assert.Equal(90, Unit(7).PlayerHP);
+        }
+
+        [Fact]
+        public void TheHeroPickerStartsEmptyForEachStage()
+        {
+            Map(saved: () => Roster(7, 1, 8, 40, 9, 67, 10, 1, 22, 40));
+            Scenes.Run("click SelectPlayerManager Prefabs Prefabs_0", "click SelectPlayerManager Prefabs Prefabs_1",
+                "click SelectPlayerManager Prefabs Prefabs_2", "click SelectPlayerManager Btns close_btn", "frames 100");
+            M.CheckPlayerCount();
+            Scenes.Run("click SelectPlayerManager Prefabs Prefabs_4");
+            Assert.Equal(new[] { 104 }, M.selectplayermanager.listselect);
+        }
+
+        [Fact]
+        public void RewardsFollowTheDifficulty()
+        {
+            Scenes.Load("sanguo");
+            Scenes.Run("frames 100");
+            var result = M.playerGameResultManager;
+            foreach (var (hard, silver, gold) in new[] { (0, 100, 5), (1, 150, 8), (2, 200, 12) })
+            {
+                M.hardtype = hard;
+                result.ShowResultPlane(PlayerGameResultManager.Wintype.Win, 1);
+                Scenes.Run("click PlayerGameResultManager btns Closebox");
+                Assert.InRange(int.Parse(result.SilverCount.text), silver, silver + 20);
+                Assert.InRange(int.Parse(result.GoldCount.text), gold, gold + 2);
+            }
+            Assert.InRange(M.mainCityManager.playerEquipManager.GetPlayerEquipList().Count, 3, 9);
+            Assert.All(M.mainCityManager.playerEquipManager.GetPlayerEquipList(), e => Assert.Contains(e.equipid, new[] { 1001, 1002, 2001, 3001, 3002, 4001 }));
+        }
+
+        [Fact]
+        public void SlotTwoKeepsItsStageAndLoadsTheRoster()
+        {
+            Scenes.Load("sanguo", () => { Roster(8, 40, 22, 40); PlayerPrefs.SetInt("Save2", 2); });
+            Scenes.Run("frames 100");
+            Assert.Equal("进度二 第2关", M.loadingManager.Loadingtext[1].text);
+            Scenes.Run("frames 400", "click LoadingManager btns Start", "click LoadingManager btns Loading2", "frames 600");
+            Assert.Equal("虎牢关", M.MapNameText.text);
+            Assert.Equal(new[] { "关羽", "赵云" }, new[] { 7, 8 }.Select(k => Unit(k).PlayerName));
+            Assert.Null(Unit(9));
         }
     }
 }
