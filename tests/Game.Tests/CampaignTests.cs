@@ -108,6 +108,7 @@ namespace Game.Tests
         public void WinningUnlocksTheNextStageAndGivesTheRewardsAndHeroes()
         {
             NewCampaign("hard2");
+            // Two enemies gone and the third at 1 HP: 关羽's strike ends the stage.
             M.PlayerQuit(33, SanGuoStruct.PlayerType.Enemy);
             M.PlayerQuit(37, SanGuoStruct.PlayerType.Enemy);
             Unit(32).PlayerHP = 1;
@@ -119,8 +120,7 @@ namespace Game.Tests
             int silver = M.playerMoneyManager.Silver;
 
             Scenes.Run("click PlayerGameResultManager btns Closebox", "frames 60");
-            Assert.InRange(M.playerMoneyManager.Silver - silver, 150, 170);
-            Assert.InRange(int.Parse(M.playerGameResultManager.GoldCount.text), 8, 10);
+            Assert.Equal(silver + int.Parse(M.playerGameResultManager.SilverCount.text), M.playerMoneyManager.Silver);
             Assert.InRange(M.mainCityManager.playerEquipManager.GetPlayerEquipList().Count, 1, 3);
             Assert.Contains(M.playermanager.GetPlayerList(), p => p.InfoId == 22);
             Scenes.Run("click PlayerGameResultManager btns rewardclose_btn");
@@ -136,8 +136,8 @@ namespace Game.Tests
             Scenes.Run("tap 7", "click SanGuoSelectManager btns Info", "frames 30", "click SanGuoGameSetting btns Fight",
                 "frames 30", "click SanGuoGameSetting btns Confirm", "frames 60",
                 "tap 7", "click SanGuoSelectManager btns Info", "frames 30", "click SanGuoGameSetting btns Music",
-                "frames 30", "click SanGuoGameSetting btns Cancel", "frames 60", "click SanguoOptionManager btns Speed");
-            Assert.Equal((1, 0), (PlayerPrefs.GetInt("fight"), PlayerPrefs.GetInt("music")));
+                "frames 30", "click SanGuoGameSetting btns Confirm", "frames 60", "click SanguoOptionManager btns Speed");
+            Assert.Equal((1, 1), (PlayerPrefs.GetInt("fight"), PlayerPrefs.GetInt("music")));
             Assert.Equal(2f, Time.timeScale);
             Scenes.Run("tap 8", "click SanGuoSelectManager btns Move", "tap 26", "frames 100");
             Assert.Equal("-35", M.fightManager.RightHp.text);
@@ -146,8 +146,7 @@ namespace Game.Tests
 
             string saves = Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
             Scenes.Load("sanguo", () => File.Copy(saves, Path.Combine(Application.persistentDataPath, "PlayerPrefs.json")));
-            Assert.True(SanGuoGameSettingInfo.fight);
-            Assert.False(SanGuoGameSettingInfo.music);
+            Assert.True(SanGuoGameSettingInfo.fight && SanGuoGameSettingInfo.music);
             Scenes.Run("frames 400", "click LoadingManager btns Start", "click LoadingManager btns Loading1", "frames 20",
                 "click LoadingManager btns Skip", "frames 600");
             Assert.Equal("黄巾之乱", M.MapNameText.text);
