@@ -59,6 +59,10 @@ public class CommandGame : CommandBase
             SanGuoManager.instance.LoginSuccess();
         }
 	}
+    public void RtLogin(SC_Login _buff)
+    {
+        Debug.Log("RtLogin");
+    }
 
     public void Playerinfo()
     {
@@ -184,6 +188,18 @@ public class CommandGame : CommandBase
     public void RtPlayExchangeCard(SC_PlayExchangeCard _buff)
     {
         Debug.Log("RtPlayExchangeCard");
+    }
+    public void RtPlayAskForCard(SC_PlayAskForCard _buff)
+    {
+        Debug.Log("RtPlayAskForCard");
+    }
+    public void RtPlayCardTarget(SC_PlayCardTarget _buff)
+    {
+        Debug.Log("RtPlayCardTarget");
+    }
+    public void RtPlayGiveCard(SC_PlayGiveCard _buff)
+    {
+        Debug.Log("RtPlayGiveCard");
     }
     /// <summary>
     /// Unlike RtDrawCard, this reply is forwarded with no result check.

@@ -188,7 +188,7 @@ public class LoadingMgr : MonoBehaviour
             www = new WWW(_info.GetLoadingPath());
             yield return www;
 
-            if (www.isDone)
+            if (string.IsNullOrEmpty(www.error))
             {
                 trace.Log("LoadingMgr : Loading net success : " + _info.GetLoadingPath());
 
@@ -300,7 +300,7 @@ public class LoadingMgr : MonoBehaviour
 
             yield return www;
 
-            if (www.isDone)
+            if (string.IsNullOrEmpty(www.error))
             {
                 if (_info.IsConfig())
                 {

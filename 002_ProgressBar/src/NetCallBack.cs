@@ -222,8 +222,7 @@ public class NetCallBack : MessageHandler {
     public override void onSC_PlayerStageList(object session, SC_PlayerStageList message)
     {
         int _scmd = 3;
-        // Shares the "RtPlayerinfo" subCmd with onSC_PlayerInfo, so both reach the same handler.
-        string _subCmd = "RtPlayerinfo";
+        string _subCmd = "RtPlayerStageList";
         ArrayList list = new ArrayList();
 
         list.Add(message);

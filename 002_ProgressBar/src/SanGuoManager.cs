@@ -291,6 +291,7 @@ public class SanGuoManager : MonoBehaviour
 
     void Start()
     {
+        netMgr.Connect();
     }
     void Update()
     {

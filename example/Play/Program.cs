@@ -94,5 +94,7 @@ public static class Play
             if (shown == null || UnityEngine.Application.quit) break;
             if (shown.Length > 0) Console.WriteLine(shown);
         }
+        // Quitting unloads the scene, as Unity does: its scripts get OnDisable and OnDestroy.
+        Host.Load(new Type[0]);
     }
 }

@@ -154,7 +154,7 @@ namespace UnityEngine
             try
             {
                 if (url.StartsWith("file://"))
-                    bytes = File.ReadAllBytes(new Uri(url).LocalPath);
+                    bytes = File.ReadAllBytes(url.Substring("file://".Length));
                 else if (!url.Contains("://"))
                     bytes = File.ReadAllBytes(url);
                 else

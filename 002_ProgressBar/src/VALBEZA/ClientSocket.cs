@@ -235,6 +235,10 @@ namespace VALBEZA
                     {
                         this.receiveBufferPool.Write(bytes, length);
                     }
+                    else
+                    {
+                        throw new Exception("Read failure");
+                    }
                 }
                 while (stream.DataAvailable);
 
