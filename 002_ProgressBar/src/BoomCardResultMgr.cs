@@ -47,7 +47,7 @@ public class BoomCardResultMgr : MonoBehaviour {
         switch (go.name)
         {
             case "share_btn":
-                CanvasShareObj.SetActive(true);
+                ShareBtnPress();
                 break;
             case "quit_btn":
                 SanGuoManager.instance.mainCityManager.mainCityGamePlayerManager.Close();
