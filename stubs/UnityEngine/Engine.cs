@@ -59,7 +59,6 @@ namespace UnityEngine
             return null;
         }
 
-        internal static Transform TransformOf(Object o) => o is GameObject g ? g.transform : ((Component)o).transform;
 
         // ---- messages ----
 

@@ -25,26 +25,9 @@ namespace UnityEngine
 
         /// <summary>Destroys at the end of the frame, or t seconds (scaled) from now.</summary>
         public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-        public static void DontDestroyOnLoad(Object obj) { }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Copy(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Copy(original, parent);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = (T)Engine.Copy(original, null);
-            Transform t = Engine.TransformOf(copy);
-            t.position = position;
-            t.rotation = rotation;
-            return copy;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (MonoBehaviour b in Engine.Behaviours())
-                if (b is T found && b.gameObject.activeInHierarchy) return found;
-            return null;
-        }
     }
 
     public sealed class GameObject : Object
@@ -153,7 +136,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(this, routine);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
 
         /// <summary>Calls the method of that name after time seconds (scaled).</summary>
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time, -1f);
