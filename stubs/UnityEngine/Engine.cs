@@ -59,7 +59,6 @@ namespace UnityEngine
             return null;
         }
 
-
         // ---- messages ----
 
         /// <summary>Calls the message; one written as a coroutine is started, as Unity does.</summary>
