@@ -16,6 +16,7 @@ public class KnightManager : MonoBehaviour
     #region 公有方法
     public void Init()
     {
+        CreateMap(false);
     }
     #endregion
     // Update is called once per frame

@@ -202,6 +202,8 @@ public class LoadingManager : MonoBehaviour
 				break;
 			case "ForeverGame":
                 CloseActivity();
+				ClosePanel();
+				sanGuoEndLessManager.Show();
 				break;
 			case "MainCity":
 				ClosePanel();

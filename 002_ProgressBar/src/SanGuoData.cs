@@ -149,6 +149,7 @@ public class SanGuoData : MonoBehaviour
         LoadSelfCSV(SanGuoManager.instance.resourcesMgr);
 
         LoadXml();
+        SanGuoManager.instance.Init();
     }
     //加载本地CSV文件
     public void LoadSelfCSV(ResourcesMgr resourcesMgr)

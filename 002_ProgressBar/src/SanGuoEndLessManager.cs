@@ -134,7 +134,9 @@ public class SanGuoEndLessManager : ManageBase {
         {
             var info = new SanGuoStruct.PlayerEquipInfo();
 
+            info.equipid = id;
             info.num++;
+            playerEquiplist.Add(id, info);
         }
 
         SaveEquipList();
@@ -171,6 +173,10 @@ public class SanGuoEndLessManager : ManageBase {
         {
             var jsonlist = new SanGuoStruct.PlayerEquipList();
             jsonlist = JsonUtility.FromJson<SanGuoStruct.PlayerEquipList>(result);
+            foreach (var info in jsonlist.list)
+            {
+                playerEquiplist.Add(info.equipid, info);
+            }
         }
 
         SaveEquipList();

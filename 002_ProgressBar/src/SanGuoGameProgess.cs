@@ -135,6 +135,7 @@ public class SanGuoGameProgess : MonoBehaviour {
         SanGuoManager.instance.hardtype = hardtype;
         this.gameObject.SetActive(false);
         SanGuoManager.instance.loadingManager.btns[8].SetActive(false);
+        SanGuoManager.instance.gameType = SanGuoManager.GameType.Normal;
         // On the first entry to a stage with a story, the story is shown instead of loading
         // directly, and the stage is marked so the story plays only once.
         if (SanGuoManager.instance.CheckStoryid(gameid))
@@ -148,9 +149,6 @@ public class SanGuoGameProgess : MonoBehaviour {
             SanGuoManager.instance.loadingManager.GameStart(false);
             
         }
-        // gameType is set after the load call, so anything reading it synchronously inside
-        // GameStart or ShowStory still sees the previous mode.
-        SanGuoManager.instance.gameType = SanGuoManager.GameType.Normal;
     }
 
     void OnGameClick(GameObject go)

@@ -265,6 +265,7 @@ public class SanGuoManager : MonoBehaviour
     public void Init()
     {
         knightManager.Init();
+        loadingManager.sanGuoEndLessManager.Init();
     }
     public void UpdateMusic()
     {

@@ -18,8 +18,9 @@ public class TreasureItemInfo : MonoBehaviour {
 
 		SanGuoStruct.EquipItemInfo equipinfo = SanGuoManager.instance.gamedata.getEquipItemInfo (itemid);
 		
-		// The count is looked up, but neither Icon nor ItemCount is updated here.
+		Icon.sprite = SanGuoManager.instance.gameresource.Equip.nameSpriteDir [equipinfo.icon];
 		int itemcount = SanGuoManager.instance.loadingManager.sanGuoEndLessManager.GetPlayerEquipInfo (equipinfo.id);
+		ItemCount.text = itemcount + string.Empty;
 		
 	}
 
@@ -28,6 +29,7 @@ public class TreasureItemInfo : MonoBehaviour {
 		SanGuoStruct.EquipItemInfo equipinfo = SanGuoManager.instance.gamedata.getEquipItemInfo (this._itemid);
 		
 		int itemcount = SanGuoManager.instance.loadingManager.sanGuoEndLessManager.GetPlayerEquipInfo (equipinfo.id);
+		ItemCount.text = itemcount + string.Empty;
 		
 	}
 }

@@ -50,6 +50,7 @@ public class TreasureManager :  ManageBase
         for (int i = 0; i < listbase.Count; i++)
         {
             EquipItemInfo equipinfo = listbase[i];
+            listplayerinfo.Add(equipinfo.id);
         }
         // Returns 0 when there is no candidate id; that 0 is then passed on to AddEquip.
         if (listplayerinfo.Count <= 0)

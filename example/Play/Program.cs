@@ -23,7 +23,7 @@ public static class Play
             "TypeWriter", "TreasureManager", "RankListManager", "SanGuoGameEndlessProgess",
             "WareHouseItemManager", "BoomCardResultMgr", "BoomCardWaitMgr", "BoomCardGameMgr",
             "CardPrefab", "BoomPlaneMgr", "BoomCardTurnMgr", "XrayPlaneMgr", "RredictPlaneMgr",
-            "BrokenPlaneMgr", "GivePlaneMgr", "MainUIPlayerInfo" },
+            "BrokenPlaneMgr", "GivePlaneMgr", "MainUIPlayerInfo", "RockManager" },
         ["merchant"] = new[] {
             "GameManager", "GameDataManager", "UniyXmlUtil", "DayTaskManager", "TableManager",
             "PlayerMove", "FindMapManager", "FightManager", "TaskManager" },
