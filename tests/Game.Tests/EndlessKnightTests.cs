@@ -71,6 +71,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheLostGamesScoreReachesTheServerAndTheRankListShowsItSortedAndRenamed()
+        {
+            using Online online = new Online();
+            online.server.scores["SG-other"] = ("张三", 500);
+            online.Start();
+            Scenes.Run("click LoadingManager btns Start", "click LoadingManager btns ForeverGame",
+                "click SanGuoGameEndlessProgess selectgame selectgame_0", "click SanGuoGameEndlessProgess btns hard1", "frames 100");
+            Option.toppoint = 120;
+            Lose(60);
+            Assert.Equal((M.GetQuickName(), 120), online.server.scores[M.GetQuick()]);
+
+            RankListManager ranks = Menu.rankListManager;
+            string[] Rows() => ranks.listitemlist.Select(r => r.GetComponent<RankListInfo>())
+                .Select(r => r.ranktext.text + " " + r.nametext.text + " " + r.pointtext.text).ToArray();
+            Scenes.Run("click SanGuoEndLessManager Btns ranklist", "click RankListManager Btns refresh_btn", "frames 2");
+            Assert.Equal(new[] { "1 张三 500", "2 " + M.GetQuickName() + " 120" }, Rows());
+
+            Scenes.Run("click RankListManager Btns change_btn", "type RankListManager nameinput 关云长",
+                "click RankListManager Btns confirm_btn", "frames 2", "click RankListManager Btns refresh_btn", "frames 2");
+            Assert.Equal(("关云长", "关云长"), (ranks.Name.text, M.GetQuickName()));
+            Assert.Equal(new[] { "1 张三 500", "2 关云长 120" }, Rows());
+            Assert.Empty(Scenes.Exceptions());
+        }
+
+        [Fact]
         public void TheTreasurePanelShowsThePiecesKeptInTheSaves()
         {
             Scenes.Load("sanguo", () => PlayerPrefs.SetString("playerequipinfolist", "{\"list\":[{\"equipid\":1002,\"num\":2}]}"));
