@@ -171,19 +171,9 @@ namespace Game.Tests
         {
             using Online online = new Online();
             online.Start();
-            NetService.LoginService.CurrentService().AnalySisData(Frame(VALBEZA.Protocol.SC_PLAYERSTAGELIST, s => { s.WriteInt(0); s.WriteShort(0); }));
+            NetService.LoginService.CurrentService().AnalySisData(ProtocolTests.Frame(VALBEZA.Protocol.SC_PLAYERSTAGELIST, s => { s.WriteInt(0); s.WriteShort(0); }));
             Scenes.Run("click MainCityGamePlayerManager btns btn_hard1", "click BoomCardWaitMgr btns joinroom_btn");
             Online.Until(() => Online.Logged(0, "RtJoinRoom 0"));
-        }
-
-        static byte[] Frame(short id, Action<InStream> body)
-        {
-            InStream s = new InStream();
-            s.WriteInt(0);
-            s.WriteShort(id);
-            body(s);
-            s.WriteInt(0, s.GetSize());
-            return s.GetByteStream();
         }
     }
 }

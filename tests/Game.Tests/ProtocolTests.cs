@@ -7,7 +7,7 @@ namespace Game.Tests
 {
     public class ProtocolTests
     {
-        static byte[] Frame(short id, Action<InStream> body)
+        internal static byte[] Frame(short id, Action<InStream> body)
         {
             InStream s = new InStream();
             s.WriteInt(0);
