@@ -46,7 +46,6 @@ namespace UnityEngine
             doomed.Clear();
         }
 
-        internal static IEnumerable<MonoBehaviour> Behaviours() => behaviours.ToArray();
 
         internal static void AddRoot(GameObject go) { if (!go.asset) roots.Add(go); }
         internal static void RemoveRoot(GameObject go) => roots.Remove(go);
@@ -181,9 +180,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string method) =>
             invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            invokes.Any(i => i.owner == (object)owner && i.method == method);
-
         static void RunInvokes()
         {
             foreach (Invocation i in invokes.ToArray())
@@ -211,12 +207,6 @@ namespace UnityEngine
             coroutines.Add(c);
             Step(c);
             return c;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, object routine)
-        {
-            foreach (Coroutine c in coroutines.ToArray())
-                if (c.owner == (object)owner && (c == routine || c.stack.Contains(routine))) Finish(c);
         }
 
         internal static void StopCoroutines(MonoBehaviour owner)

@@ -97,11 +97,9 @@ namespace UnityEngine
         public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static bool isEditor => false;
-        /// <summary>Every screenshot asked for, by file name (the stand-in renders nothing).</summary>
-        public static readonly List<string> screenshots = new List<string>();
+        /// <summary>Writes a blank file of that name (the stand-in renders nothing).</summary>
         public static void CaptureScreenshot(string filename, int superSize)
         {
-            screenshots.Add(filename);
             File.WriteAllBytes(Path.Combine(persistentDataPath, filename), new byte[0]);
         }
         public static bool quit;

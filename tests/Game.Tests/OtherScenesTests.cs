@@ -125,13 +125,13 @@ namespace Game.Tests
         public void FloorCreateSelectsAUnitLightsItsRangeAndMovesIt()
         {
             Scenes.Load("FloorCreateManager");
-            FloorManager Tile(string n) => GameObject.Find(n).GetComponent<FloorManager>();
+            FloorManager[,] tiles = Private<FloorManager[,]>(Scenes.Script<FloorCreateManager>(), "floors");
             Scenes.Run("tap 5 5");
-            Assert.Equal(1, Tile("3 5").Type);
-            Assert.Equal(0, Tile("0 5").Type);
+            Assert.Equal(1, tiles[3, 5].Type);
+            Assert.Equal(0, tiles[0, 5].Type);
             Scenes.Run("tap 3 5");
-            Assert.NotNull(Tile("3 5").playerinfo);
-            Assert.Null(Tile("5 5").playerinfo);
+            Assert.NotNull(tiles[3, 5].playerinfo);
+            Assert.Null(tiles[5, 5].playerinfo);
         }
 
         [Fact]
@@ -274,20 +274,27 @@ namespace Game.Tests
             Assert.Equal(new Rect(0, 0, 1, 1), s.cam.rect);
         }
 
+        static T Private<T>(object o, string field) =>
+            (T)o.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(o);
+
         [Fact]
         public void SkillFXSizesOneFrameOfTheSheetAndSteps()
         {
             Scenes.Load("SkillFXManager");
             SkillFXManager s = Scenes.Script<SkillFXManager>();
             Assert.Equal(new Vector2(66, 100), s.skill.rectTransform.sizeDelta);
-            Assert.True(s.IsInvoking("AnimationTexture"));
+            Scenes.Run("frames 8");
+            Assert.Equal(3, Private<int>(s, "achievementIndex"));
         }
 
         [Fact]
         public void BowMoveFlipsEveryStep()
         {
             Scenes.Load("BowMove");
-            Assert.True(Scenes.Script<BowMove>().IsInvoking("Change"));
+            Scenes.Run("frames 1");
+            Assert.True(Private<bool>(Scenes.Script<BowMove>(), "change"));
+            Scenes.Run("frames 5");
+            Assert.False(Private<bool>(Scenes.Script<BowMove>(), "change"));
         }
 
         [Fact]
