@@ -313,13 +313,6 @@ namespace UnityEngine
 
         internal static Object Copy(Object original, Transform parent)
         {
-            if (original is ScriptableObject || !(original is GameObject || original is Component))
-            {
-                Object o = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, o, new Dictionary<object, object>(), false);
-                o.name = original.name + "(Clone)";
-                return o;
-            }
             GameObject source = original is GameObject g ? g : ((Component)original).gameObject;
             Dictionary<object, object> map = new Dictionary<object, object>();
             bool wasLoading = loading;
