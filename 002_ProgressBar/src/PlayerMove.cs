@@ -197,6 +197,7 @@ public class PlayerMove : MonoBehaviour
             GameManager.instance.gamedata.playerMoney += GameManager.instance.daytask.listitem[itemid].price;
             GameManager.instance.gamedata.UpdatePlayerInfo();
             GameManager.instance.gamedata.AddItem(itemid, 0, 1, true);
+            GameManager.instance.daytask.AddItemCount(itemid);
         }
     }
 

@@ -70,7 +70,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ABuyAddsTheItemsPriceAndMovesOneUnitToSold()
+        public void ABuyAddsTheItemsPriceMovesOneUnitToSoldAndCountsTowardItsTask()
         {
             Scenes.Load("merchant");
             GameDataManager data = GameManager.instance.gamedata;
@@ -79,6 +79,7 @@ namespace Game.Tests
             Assert.Equal(money + 20, data.playerMoney);
             Assert.Equal(count - 1, data.listitem[1].count);
             Assert.Contains("playerMoney=\"" + (money + 20) + "\"", Save);
+            Assert.Equal(1, GameManager.instance.daytask.listtaskitem[1].sellcount);
         }
 
         [Fact]
