@@ -162,7 +162,8 @@ public class MainUIPlayerInfo : ManagerBase
                 break;
             case "cdkconfirm_btn":
                 Debug.Log(CDKInpu.text);
-                StartCoroutine(GetCDK());
+                SanGuoManager.instance.mainCityManager.cDKManager.Input.text = CDKInpu.text;
+                StartCoroutine(SanGuoManager.instance.mainCityManager.cDKManager.GetCDK());
                 break;
             case "cdkcancel_btn":
                 CDKPlane.SetActive(false);
@@ -171,6 +172,9 @@ public class MainUIPlayerInfo : ManagerBase
                 ChangeNamePlane.SetActive(true);
                 break;
             case "changeconfirm_btn":
+                PlayerName.text = NameInput.text;
+                SanGuoManager.instance.SetQuickName(PlayerName.text);
+                ChangeNamePlane.SetActive(false);
                 break;
             case "changecancel_btn":
                 ChangeNamePlane.SetActive(false);
@@ -214,6 +218,10 @@ public class MainUIPlayerInfo : ManagerBase
     }
     public void UpdateUI()
     {
+        PlayerName.text = SanGuoManager.instance.GetQuickName();
+        PlayerIDText.text = GetQuick();
+        PlayerSliver.text = SanGuoManager.instance.playerMoneyManager.Silver + string.Empty;
+        PlayerGold.text = SanGuoManager.instance.playerMoneyManager.Gold + string.Empty;
     }
 
     public void UpdateSkillItem(List<int> listid)

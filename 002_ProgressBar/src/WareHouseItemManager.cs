@@ -78,7 +78,7 @@ public class WareHouseItemManager : MonoBehaviour
             playerherolist[x].Show();
             playerherolist[x].uuid = listplayer[i].uuid;
             playerherolist[x].pos = x;
-            playerherolist[x].UpdateUI(listplayer[i]);
+            playerherolist[x].UpdateUI(SanGuoManager.instance.playermanager.GetPlayerInfo(listplayer[i].uuid));
         }
     }
     private void OnPlayerClick(GameObject go)

@@ -130,6 +130,7 @@ namespace Game.Tests
 
             Scenes.Run("tap itemlist_1", "tap playerherolist_0", "click AlertManager btns use_btn");
             Assert.Equal((1, 0), (Hero(100).ProfessionID, Hero(100).exp));
+            Assert.Equal("0", Scenes.Script<WareHouseItemManager>().playerherolist[0].Exp.text);
             Assert.Equal(0, Count(10003));
             Assert.False(Scenes.Script<WareHouseItemManager>().itemlist[1].gameObject.activeSelf);
             Assert.Empty(Scenes.Exceptions());
@@ -193,8 +194,10 @@ namespace Game.Tests
         public void ConfirmedGroupsAreKeptOverARestart()
         {
             Load();
-            Scenes.Run("click GroupSelectManager btns group_btn_1", "click GroupSelectManager btns group_btn_2", "click GroupSelectManager btns confirm_btn");
+            Scenes.Run("click GroupSelectManager btns group_btn_1", "click GroupSelectManager btns group_btn_3");
             GroupSelectManager groups = Scenes.Script<GroupSelectManager>();
+            Assert.Equal("程志远", groups.PlayerInfo[2].playername.text);
+            Scenes.Run("click GroupSelectManager btns group_btn_2", "click GroupSelectManager btns confirm_btn");
             Assert.Equal("曹操", groups.PlayerInfo[0].playername.text);
             Assert.False(groups.btns[1].activeSelf);
 
@@ -231,6 +234,34 @@ namespace Game.Tests
             int kept = PlayerPrefs.GetInt("fight");
             Scenes.Load("sanguo", () => PlayerPrefs.SetInt("fight", kept));
             Assert.Equal("开", Scenes.Script<MainUIPlayerInfo>().FightText.text);
+        }
+
+        [Fact]
+        public void TheBarShowsThePlayerAndARenameKeepsTheName()
+        {
+            Load(500, 50);
+            MainUIPlayerInfo info = Scenes.Script<MainUIPlayerInfo>();
+            SanGuoManager m = SanGuoManager.instance;
+            Assert.Equal((m.GetQuickName(), m.GetQuick(), "500", "50"), (info.PlayerName.text, info.PlayerIDText.text, info.PlayerSliver.text, info.PlayerGold.text));
+            Scenes.Run("click MainUIPlayerInfo btns changename_btn", "type MainUIPlayerInfo NameInput 关云长", "click MainUIPlayerInfo btns changeconfirm_btn");
+            Assert.Equal(("关云长", "关云长"), (info.PlayerName.text, m.GetQuickName()));
+            Assert.False(info.ChangeNamePlane.activeSelf);
+        }
+
+        [Fact]
+        public void ThePanelsGiftCodeIsRedeemedOnceAndAnUnknownCodeIsRefused()
+        {
+            using Online online = new Online();
+            online.Start();
+            AlertManager alert = SanGuoManager.instance.alertManager;
+            Scenes.Run("type MainUIPlayerInfo CDKInpu SANGUO2020", "click MainUIPlayerInfo btns cdkconfirm_btn", "frames 1");
+            Assert.Equal("礼包领取成功，奖励已放入仓库。", alert.tip.text);
+            Assert.True(Scenes.Script<PlayerItemManager>().CheckPlayerItemInfo(10001, 2));
+            Scenes.Run("click MainUIPlayerInfo btns cdkconfirm_btn", "frames 1");
+            Assert.Equal("该礼包码已经领取过了。", alert.tip.text);
+            Scenes.Run("type MainUIPlayerInfo CDKInpu NOSUCHCODE", "click MainUIPlayerInfo btns cdkconfirm_btn", "frames 1");
+            Assert.Equal("礼包码不存在。", alert.tip.text);
+            Assert.Empty(Scenes.Exceptions());
         }
     }
 }
