@@ -21,8 +21,8 @@ public class XrayPlaneMgr : MonoBehaviour
     public void UpdateUI(int[] cards)
     {
         Show();
-        // cards must not be longer than OutCards. Slots past cards.Length keep their previous
-        // state unless HideCard is called.
+        HideCard();
+        // cards must not be longer than OutCards.
         for(int i = 0; i < cards.Length;i++)
         {
             OutCards[i].gameObject.SetActive(true);
