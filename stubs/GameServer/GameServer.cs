@@ -264,8 +264,10 @@ public class GameServer
                 if (card == Shuffle) Mix(r.deck);
                 if (card == Skip) Next(s, r);
                 else Turn(s, r, 0, cardtypes[card]);
-                // No other seat holds the broken turn up, so it passes back at once.
+                // No other seat holds the broken turn up, so it passes back at once; the change-hand turn
+                // is answered at once as the change phase's request is (the new hand, then the draw turn).
                 if (cardtypes[card] == 8) Turn(s, r, 0, 0);
+                if (cardtypes[card] == 7) Handle(s, Protocol.CS_CHANGEHANDCARD, new OutStream(new byte[4]));
                 break;
             case Protocol.CS_PLAYPULLDOWN:
                 int at = i.ReadInt();

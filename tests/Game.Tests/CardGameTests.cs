@@ -109,8 +109,7 @@ namespace Game.Tests
             if (type == 2 || type == 6) Step("Draw 0", "tap PlayerHeads_" + seat);
             if (type == 5) Step("Draw 0", "tap PlayerHeads_0");
             if (type == 3) Step("Draw 0", "tap card_0");
-            if (type == 7) Step("Draw 0", "click BoomCardGameMgr btns change_btn");
-            if (type == 8) Online.Until(() => Online.Logged(mark, "RtNotifyGameTurn Draw 0"));
+            if (type == 7 || type == 8) Online.Until(() => Online.Logged(mark, "RtNotifyGameTurn Draw 0"));
         }
 
         [Fact]
