@@ -1,6 +1,7 @@
 // Stand-in for Unity's Android bridge (AndroidJavaClass, AndroidJavaObject): the Java side (the ad,
 // share and sign-in services of the phone) is not rebuilt. Every call is recorded and logged and
-// answers a default; nothing ever calls back into the game by itself.
+// answers a default; nothing ever calls back into the game by itself (an activity started gives the
+// focus back the next frame).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -31,7 +32,11 @@ namespace UnityEngine
             return default;
         }
 
-        public void Call(string methodName, params object[] args) => Record(methodName, args);
+        public void Call(string methodName, params object[] args)
+        {
+            Record(methodName, args);
+            if (methodName == "startActivity") Engine.focused = false;
+        }
         public T Call<T>(string methodName, params object[] args) { Record(methodName, args); return Default<T>(className, methodName); }
         public T CallStatic<T>(string methodName, params object[] args) { Record(methodName, args); return Default<T>(className, methodName); }
         public T GetStatic<T>(string fieldName) { Record(fieldName, new object[0]); return Default<T>(className, fieldName); }

@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine's player loop: the scene's objects, the messages Unity sends to
-// scripts (Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy), coroutines,
-// Invoke/InvokeRepeating, deferred Destroy, Instantiate's copy and the filling of serialized fields
-// that a scene would hold (DESIGN.md, "The scene's part"). Not a Unity API: the host drives it
-// through Host.
+// scripts (Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy,
+// OnApplicationFocus), coroutines, Invoke/InvokeRepeating, deferred Destroy, Instantiate's copy and
+// the filling of serialized fields that a scene would hold (DESIGN.md, "The scene's part"). Not a
+// Unity API: the host drives it through Host.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,6 +22,8 @@ namespace UnityEngine
         static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static bool loading;
+        /// <summary>Whether the app has focus; it gains it at start and back from another activity the next frame.</summary>
+        internal static bool focused;
         static int fillDepth;
         static float fixedTime;
         /// <summary>Array lengths the scene gives ("Script.field"); any other array holds 16.</summary>
@@ -44,6 +46,7 @@ namespace UnityEngine
             coroutines.Clear();
             invokes.Clear();
             doomed.Clear();
+            focused = false;
         }
 
 
@@ -61,20 +64,20 @@ namespace UnityEngine
         // ---- messages ----
 
         /// <summary>Calls the message; one written as a coroutine is started, as Unity does.</summary>
-        internal static void Send(MonoBehaviour b, string message)
+        internal static void Send(MonoBehaviour b, string message, params object[] args)
         {
-            MethodInfo m = MethodOf(b.GetType(), message);
+            MethodInfo m = MethodOf(b.GetType(), message, args.Length);
             if (m == null) return;
-            try { if (m.Invoke(b, null) is IEnumerator routine) StartCoroutine(b, routine); }
+            try { if (m.Invoke(b, args) is IEnumerator routine) StartCoroutine(b, routine); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
-        static MethodInfo MethodOf(Type type, string name)
+        static MethodInfo MethodOf(Type type, string name, int arity = 0)
         {
             if (!methods.TryGetValue((type, name), out MethodInfo m))
             {
                 for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                    m = t.GetMethods(Any | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == 0);
+                    m = t.GetMethods(Any | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == arity);
                 methods[(type, name)] = m;
             }
             return m;
@@ -144,6 +147,12 @@ namespace UnityEngine
         internal static void Frame()
         {
             Time.Advance();
+            if (!focused)
+            {
+                focused = true;
+                foreach (MonoBehaviour b in behaviours.ToArray())
+                    if (b.isActiveAndEnabled) Send(b, "OnApplicationFocus", true);
+            }
             for (fixedTime += Time.deltaTime; fixedTime >= Time.fixedDeltaTime; fixedTime -= Time.fixedDeltaTime)
                 foreach (MonoBehaviour b in behaviours.ToArray())
                     if (b.started && b.isActiveAndEnabled) Send(b, "FixedUpdate");

@@ -127,8 +127,9 @@ namespace Game.Tests
             Assert.Equal("第" + GameConfig.bignum[room.finish[0] ? room.finish.Count(f => !f) : 0] + "名", result.RankTitle.text);
             Assert.Equal(account.silver - silver + "", result.SilverText.text);
 
-            Scenes.Run("click BoomCardResultMgr btns share_btn", "frames 120");
-            Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.startActivity(UnityEngine.AndroidJavaObject)", AndroidJavaObject.calls);
+            Scenes.Run("click BoomCardResultMgr btns share_btn", "frames 120", "click BoomCardResultMgr btns share_btn", "frames 120");
+            Assert.Equal(2, AndroidJavaObject.calls.Count(c => c == "com.unity3d.player.UnityPlayer.currentActivity.startActivity(UnityEngine.AndroidJavaObject)"));
+            Assert.False(result.CanvasShareObj.activeSelf);
             Scenes.Run("click BoomCardResultMgr btns again_btn");
             Assert.False(result.gameObject.activeSelf);
             Join(online, "btn_hard1");
