@@ -22,7 +22,7 @@ public static class Play
             "CDKManager", "MainCityGamePlayerManager", "ADManager", "ProfessionIntroducePrefab",
             "TypeWriter", "TreasureManager", "RankListManager", "SanGuoGameEndlessProgess",
             "WareHouseItemManager", "BoomCardResultMgr", "BoomCardWaitMgr", "BoomCardGameMgr",
-            "CardPrefab", "BoomPlaneMgr", "BoomCardTurnMgr", "XrayPlaneMgr", "RredictPlaneMgr",
+            "BoomPlaneMgr", "BoomCardTurnMgr", "XrayPlaneMgr", "RredictPlaneMgr",
             "BrokenPlaneMgr", "GivePlaneMgr", "MainUIPlayerInfo", "RockManager" },
         ["merchant"] = new[] {
             "GameManager", "GameDataManager", "UniyXmlUtil", "DayTaskManager", "TableManager",
@@ -71,6 +71,14 @@ public static class Play
         // The scene gives each of a hero's equipment slots its part, in the order of EquipPart.
         if (Host.Script("WareHouseManager") is WareHouseManager w)
             for (int i = 0; i < w.playerequiplist.Length; i++) w.playerequiplist[i].equipPart = (SanGuoStruct.EquipPart)(i + 1);
+        // Each card field (the card game's table and panels) is its own card.
+        foreach (MonoBehaviour b in Scenes["sanguo"].Select(Host.Script).OfType<MonoBehaviour>())
+            foreach (var f in b.GetType().GetFields().Where(f => f.FieldType == typeof(CardPrefab)))
+            {
+                GameObject card = new GameObject(f.Name);
+                card.transform.SetParent(b.transform, false);
+                f.SetValue(b, card.AddComponent<CardPrefab>());
+            }
     }
 
     /// <summary>Loads the scene: Awake and OnEnable, then the first frame (Start).</summary>

@@ -122,6 +122,7 @@ namespace Game.Tests
             GameServer.Account account = online.server.accounts[SanGuoManager.instance.GetDeviceId()];
             GameServer.Room room = Room(online);
             int silver = account.silver;
+            Assert.Equal("剩" + room.deck.Count + "张", Game.RemainCard.Name.text);
             for (int n = 0; !Draw(); n++) Assert.True(n < 60);
             BoomCardResultMgr result = Scenes.Script<BoomCardResultMgr>();
             Assert.Equal("第" + GameConfig.bignum[room.finish[0] ? room.finish.Count(f => !f) : 0] + "名", result.RankTitle.text);
