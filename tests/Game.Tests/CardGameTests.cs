@@ -105,12 +105,11 @@ namespace Game.Tests
             left.Remove(card);
             Step((BoomCardGameMgr.PlayCardType)type + " 0", "tap card_" + slot, "click BoomCardGameMgr btns play_btn");
             if (card == 10003) Assert.Equal("第" + (room.deck.IndexOf(10001) + 1) + "张是惊喜", Scenes.Script<RredictPlaneMgr>().Tip.text);
-            if (card == 10004) Assert.Equal(room.hands[seat], Scenes.Script<XrayPlaneMgr>().OutCards.Take(room.hands[seat].Count).Select(c => c._cardid));
+            if (card == 10004) Assert.Equal(room.hands[seat], Scenes.Script<XrayPlaneMgr>().OutCards.Where(c => c.gameObject.activeSelf).Select(c => c._cardid));
             if (type == 2 || type == 6) Step("Draw 0", "tap PlayerHeads_" + seat);
             if (type == 5) Step("Draw 0", "tap PlayerHeads_0");
             if (type == 3) Step("Draw 0", "tap card_0");
-            if (type == 7) Step("Draw 0", "click BoomCardGameMgr btns change_btn");
-            if (type == 8) Online.Until(() => Online.Logged(mark, "RtNotifyGameTurn Draw 0"));
+            if (type == 7 || type == 8) Online.Until(() => Online.Logged(mark, "RtNotifyGameTurn Draw 0"));
         }
 
         [Fact]
@@ -123,13 +122,15 @@ namespace Game.Tests
             GameServer.Account account = online.server.accounts[SanGuoManager.instance.GetDeviceId()];
             GameServer.Room room = Room(online);
             int silver = account.silver;
+            Assert.Equal("剩" + room.deck.Count + "张", Game.RemainCard.Name.text);
             for (int n = 0; !Draw(); n++) Assert.True(n < 60);
             BoomCardResultMgr result = Scenes.Script<BoomCardResultMgr>();
             Assert.Equal("第" + GameConfig.bignum[room.finish[0] ? room.finish.Count(f => !f) : 0] + "名", result.RankTitle.text);
             Assert.Equal(account.silver - silver + "", result.SilverText.text);
 
-            Scenes.Run("click BoomCardResultMgr btns share_btn", "frames 120");
-            Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.startActivity(UnityEngine.AndroidJavaObject)", AndroidJavaObject.calls);
+            Scenes.Run("click BoomCardResultMgr btns share_btn", "frames 120", "click BoomCardResultMgr btns share_btn", "frames 120");
+            Assert.Equal(2, AndroidJavaObject.calls.Count(c => c == "com.unity3d.player.UnityPlayer.currentActivity.startActivity(UnityEngine.AndroidJavaObject)"));
+            Assert.False(result.CanvasShareObj.activeSelf);
             Scenes.Run("click BoomCardResultMgr btns again_btn");
             Assert.False(result.gameObject.activeSelf);
             Join(online, "btn_hard1");
