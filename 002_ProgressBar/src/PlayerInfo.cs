@@ -73,13 +73,12 @@ public class PlayerInfo : MonoBehaviour
             gdamage = Mathf.CeilToInt(gdamage * (100.0f + hardlevel * 1.0f) / 100);
         }
 
-        // Player units in endless mode have the damage scaled by deflevel/(deflevel+20). At
-        // deflevel 20 this halves it, and at deflevel 0 it gives 0, which the floor below then
-        // raises to 1.
+        // Player units in endless mode have the damage reduced by deflevel/(deflevel+20). At
+        // deflevel 20 this halves it, and at deflevel 0 it stays whole.
         if (SanGuoManager.instance.gameType == SanGuoManager.GameType.EndLess && PlayerMoveType == SanGuoStruct.PlayerType.Player)
         {
             float reduceper = (SanGuoManager.instance.sanguoOptionManager.deflevel*1.0f) / (SanGuoManager.instance.sanguoOptionManager.deflevel+20);
-            gdamage = Mathf.CeilToInt(gdamage * reduceper);
+            gdamage = Mathf.CeilToInt(gdamage * (1 - reduceper));
         }
         else if (SanGuoManager.instance.gameType == SanGuoManager.GameType.EndLess && PlayerMoveType == SanGuoStruct.PlayerType.Enemy)
         {
@@ -99,15 +98,15 @@ public class PlayerInfo : MonoBehaviour
     }
     /// <summary>
     /// Stats are first reset to the profession base, so repeated calls do not stack bonuses. The HP
-    /// ratio is taken after the HP bonus is added. The caps are ATK 600, DEF 400 and HP max 800.
+    /// ratio is taken before the HP bonus is added. The caps are ATK 600, DEF 400 and HP max 800.
     /// </summary>
     public void Strengthen(SanGuoStruct.StrengthenInfo strengthenInfo)
     {
 
         UpdateProInfoValue((int)PlayerMoveType, PlayerProfession);
         float per = 0;
-        PlayerHPMax += strengthenInfo.hp;
         per = PlayerHP * 1.0f / PlayerHPMax;
+        PlayerHPMax += strengthenInfo.hp;
         PlayerATK += strengthenInfo.atk;
         PlayerDEF += strengthenInfo.def;
         PlayerAction += strengthenInfo.move;
@@ -163,11 +162,11 @@ public class PlayerInfo : MonoBehaviour
             {
                 if (PlayerMoveType != SanGuoStruct.PlayerType.Enemy)
                 {
-                    // Non-enemy units in endless mode scale harm by (DEF-100)/DEF. At DEF 200 this
-                    // gives 100/200 = 0.5.
-                    int def = PlayerDEF - 100;
+                    // Non-enemy units in endless mode have harm reduced by DEF/(100+DEF). At DEF 100
+                    // this halves it.
+                    int def = PlayerDEF;
                     float reduceper = (float)def / (100 + def);
-                    damage = Mathf.CeilToInt(damage * reduceper);
+                    damage = Mathf.CeilToInt(damage * (1 - reduceper));
                 }
                 else if (PlayerMoveType == SanGuoStruct.PlayerType.Enemy)
                 {

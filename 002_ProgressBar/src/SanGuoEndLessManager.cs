@@ -116,6 +116,10 @@ public class SanGuoEndLessManager : ManageBase {
         foreach (var item in playerEquiplist.Keys)
         {
             var info = playerEquiplist[item];
+            var equip = SanGuoManager.instance.gamedata.getEquipItemInfo(item);
+            strengthenInfo.hp += equip.hp * info.num;
+            strengthenInfo.atk += equip.atk * info.num;
+            strengthenInfo.def += equip.def * info.num;
         }
     }
 

@@ -57,9 +57,8 @@ public class TreasureManager :  ManageBase
         {
             return 0;
         }
-        // Random.Range with int arguments excludes the upper bound, so for a list of n ids this
-        // picks from index 0 to n-2.
-        int rollint = Random.Range(0, listplayerinfo.Count - 1);
+        // Random.Range with int arguments excludes the upper bound, so this picks any index.
+        int rollint = Random.Range(0, listplayerinfo.Count);
         return listplayerinfo[rollint];
     }
     public void RefreshEquipUI()

@@ -95,6 +95,8 @@ public static class Play
                 return Host.Click(Script(w[1]), w[2], w.Length > 3 ? w[3] : null) != null ? "" : "nothing active to click";
             case "tap":
                 return Host.Tap(line.Trim().Substring(4)) != null ? "" : "nothing active named " + line.Trim().Substring(4);
+            case "drag":
+                return Host.Drag(w[1], float.Parse(w[2]), float.Parse(w[3])) != null ? "" : "nothing active named " + w[1];
             case "key":
                 Input.Press(Enum.Parse<KeyCode>(w[1]));
                 Host.Frames(1);

@@ -486,7 +486,7 @@ public class GameServer
                 }
                 return Json(new { result = 1 });
             case "rankupdate":
-                scores[form["accountid"] ?? ""] = (form["name"], int.TryParse(form["point"], out int point) ? point : 0);
+                scores[form["accountid"] ?? ""] = (form["name"], Math.Max(int.TryParse(form["point"], out int point) ? point : 0, scores.GetValueOrDefault(form["accountid"] ?? "").point));
                 return Json(new { result = 0 });
             case "ranklist":
                 var list = scores.Values.OrderByDescending(v => v.point).Select((v, k) => new { rank = k + 1, v.name, v.point });

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 using static SanGuoStruct;
 
@@ -88,6 +87,8 @@ namespace Game.Tests
             Scenes.Run("click SanGuoEndLessManager Btns ranklist", "click RankListManager Btns refresh_btn", "frames 2");
             Assert.Equal(new[] { "1 张三 500", "2 " + M.GetQuickName() + " 120" }, Rows());
 
+            Scenes.Run("click SanGuoGameEndlessProgess selectgame selectgame_0", "click SanGuoGameEndlessProgess btns hard1", "frames 100");
+            Lose(1);
             Scenes.Run("click RankListManager Btns change_btn", "type RankListManager nameinput 关云长",
                 "click RankListManager Btns confirm_btn", "frames 2", "click RankListManager Btns refresh_btn", "frames 2");
             Assert.Equal(("关云长", "关云长"), (ranks.Name.text, M.GetQuickName()));
@@ -96,17 +97,25 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheTreasurePanelShowsThePiecesKeptInTheSaves()
+        public void TheTreasurePanelShowsThePiecesKeptInTheSavesAndTheyStrengthenTheHeroes()
         {
-            Scenes.Load("sanguo", () => PlayerPrefs.SetString("playerequipinfolist", "{\"list\":[{\"equipid\":1002,\"num\":2}]}"));
+            Scenes.Load("sanguo", () => PlayerPrefs.SetString("playerequipinfolist",
+                "{\"list\":[{\"equipid\":1002,\"num\":2},{\"equipid\":3002,\"num\":1}]}"));
             Scenes.Run("frames 10", "click LoadingManager btns Start", "click LoadingManager btns ForeverGame",
                 "click SanGuoEndLessManager Btns open", "frames 5");
             Assert.True(Menu.treasureManager.gameObject.activeInHierarchy);
             var tiles = Menu.treasureManager.listequipitem.Select(t => t.GetComponent<TreasureItemInfo>()).ToArray();
             Assert.Equal(new[] { 1001, 1002, 2001, 3001, 3002, 4001 }, tiles.Select(t => t._itemid));
-            Assert.Equal(new[] { "0", "2", "0", "0", "0", "0" }, tiles.Select(t => t.ItemCount.text));
+            Assert.Equal(new[] { "0", "2", "0", "0", "1", "0" }, tiles.Select(t => t.ItemCount.text));
             Assert.Equal("equip_1002", tiles[1].Icon.sprite.name);
             Assert.Contains("\"equipid\":1002,\"num\":2", SavedEquip);
+
+            Scenes.Run("click SanGuoGameEndlessProgess selectgame selectgame_0", "click SanGuoGameEndlessProgess btns hard1", "frames 100");
+            Assert.All(Units(PlayerType.Player), h =>
+            {
+                var pro = M.gamedata.getprofession(h.PlayerProfession);
+                Assert.Equal((pro.hp + 60, pro.atk + 50, pro.def + 12), (h.PlayerHPMax, h.PlayerATK, h.PlayerDEF));
+            });
         }
 
         [Fact]
@@ -119,7 +128,7 @@ namespace Game.Tests
             Assert.All(Units(PlayerType.Enemy).Where(e => e.PlayerId == 2), e =>
             {
                 var pro = M.gamedata.getprofession(e.PlayerProfession);
-                Assert.Equal((pro.hp + 202, pro.atk + 101, pro.def + 51), (e.PlayerHPMax, e.PlayerATK, e.PlayerDEF));
+                Assert.Equal((pro.hp + 202, pro.hp + 202, pro.atk + 101, pro.def + 51), (e.PlayerHPMax, e.PlayerHP, e.PlayerATK, e.PlayerDEF));
             });
         }
 
@@ -145,6 +154,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AHerosHitAndAnEnemySkillTakeHpInEndlessModeLessWithDefBought()
+        {
+            Endless();
+            PlayerInfo hero = Units(PlayerType.Player)[0];
+            (int, int) Harm()
+            {
+                int hp = hero.PlayerHP = hero.PlayerHPMax;
+                hero.DEF(80, 0);
+                int hit = hp - hero.PlayerHP;
+                hero.PlayerHP = hp;
+                hero.SkillEffect(-90, 0);
+                return (hit, hp - hero.PlayerHP);
+            }
+            var (hit, skill) = Harm();
+            Option.AddPoint(5);
+            Scenes.Run("click SanguoOptionManager btns EndlessOption", "click SanguoOptionManager btns Def");
+            var (defended, defendedskill) = Harm();
+            Assert.True(hit > defended && defended > 1 && skill > defendedskill && defendedskill > 1, $"{hit} {defended} {skill} {defendedskill}");
+        }
+
+        [Fact]
         public void ALossGrantsATreasurePieceForEachFiftyTurnsPastFiftyAndANewGameStartsAfresh()
         {
             Endless();
@@ -158,6 +188,9 @@ namespace Game.Tests
             Assert.Equal(2, pieces.Sum(p => p.num));
             Assert.All(pieces, p => Assert.Equal(p.num + "", Menu.treasureManager.listequipitem
                 .Select(t => t.GetComponent<TreasureItemInfo>()).Single(t => t._itemid == p.equipid).ItemCount.text));
+            Scenes.Run("click SanGuoGameEndlessProgess selectgame selectgame_0", "click SanGuoGameEndlessProgess btns hard1", "frames 100");
+            Lose(3000);
+            Assert.Contains(JsonUtility.FromJson<PlayerEquipList>(SavedEquip).list, p => p.equipid == 4001);
             Assert.Empty(Scenes.Exceptions());
         }
 
@@ -211,17 +244,11 @@ namespace Game.Tests
         public void DraggingTheJoystickMovesTheKnightUntilItIsReleased()
         {
             Knight();
-            var rock = Scenes.Script<RockManager>();
-            var trigger = rock.Rock_btn.GetComponent<EventTrigger>();
             Transform knight = K.playerManager.transform;
-            Input.mousePosition = new Vector3(30, 40, 0);
-            trigger.Execute(EventTriggerType.Drag, new PointerEventData());
-            Scenes.Run("frames 30");
+            Scenes.Run("drag Rock_btn 30 40");
             Vector3 moved = knight.position;
             Assert.Equal(0.75, moved.x / moved.y, 3);
             Assert.InRange(moved.magnitude, 0.6, 0.71);
-
-            trigger.Execute(EventTriggerType.EndDrag, new PointerEventData());
             Scenes.Run("frames 30");
             Assert.Equal(moved, knight.position);
         }
