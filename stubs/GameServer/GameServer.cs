@@ -60,7 +60,7 @@ public class GameServer
     static readonly int[] icons = { 1, 2, 3, 7, 8, 9, 10, 13, 22 }, bets = { 1, 2, 8, 20 };
     static readonly string folder = Path.Combine(AppContext.BaseDirectory, "GameServerData"), tables = Path.Combine(folder, "Config");
 
-    /// <summary>Accounts by device id; gift codes used, by code, with the device that used them; scores by account.</summary>
+    /// <summary>Accounts by device id; gift codes used, by code, with the device that used them; best scores by account.</summary>
     public readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
     public readonly Dictionary<string, string> usedcodes = new Dictionary<string, string>();
     public readonly Dictionary<string, (string name, int point)> scores = new Dictionary<string, (string, int)>();
@@ -488,7 +488,7 @@ public class GameServer
                 }
                 return Json(new { result = 1 });
             case "rankupdate":
-                scores[form["accountid"] ?? ""] = (form["name"], int.TryParse(form["point"], out int point) ? point : 0);
+                scores[form["accountid"] ?? ""] = (form["name"], Math.Max(int.TryParse(form["point"], out int point) ? point : 0, scores.GetValueOrDefault(form["accountid"] ?? "").point));
                 return Json(new { result = 0 });
             case "ranklist":
                 var list = scores.Values.OrderByDescending(v => v.point).Select((v, k) => new { rank = k + 1, v.name, v.point });
