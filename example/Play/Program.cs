@@ -41,6 +41,8 @@ public static class Play
         ["FindMapManager.fight"] = 3,
         ["TableManager.tables"] = 5,
         ["UC_ScrollVertical.itemArray"] = 5,
+        ["SanGuoGameProgess.selectgame"] = 8,
+        ["SanGuoGameEndlessProgess.selectgame"] = 8,
     };
 
     /// <summary>

@@ -154,6 +154,31 @@ namespace Game.Tests
             Assert.Equal(3, Unit(7).PlayerEXP);
         }
 
+        /// <summary>Stage 2 won: the picker pages by eight, and stage 3 opens the hero picker and builds its map.</summary>
+        [Fact]
+        public void ThePickerPagesByEightAndStageThreeIsPlayed()
+        {
+            Scenes.Load("sanguo", () =>
+            {
+                Roster(7, 1, 8, 40, 9, 67, 10, 1, 22, 40);
+                PlayerPrefs.SetString("hardlist", "{\"list\":[{\"gameid\":1,\"hardtype\":1},{\"gameid\":2,\"hardtype\":1},{\"gameid\":3}]}");
+            });
+            Scenes.Run("frames 100");
+            var picker = M.loadingManager.sanGuoGameProgess;
+            picker.Show();
+            Scenes.Run("click SanGuoGameProgess btns btn_next");
+            Assert.Equal(Enumerable.Range(9, 8), picker.selectgame.Select(p => p.id));
+            Scenes.Run("click SanGuoGameProgess btns btn_pre", "click SanGuoGameProgess selectgame selectgame_2",
+                "click SanGuoGameProgess btns hard1", "frames 100");
+            Assert.Equal("3", M.selectplayermanager.PlayerCount.text);
+            Scenes.Run("click SelectPlayerManager Prefabs Prefabs_0", "click SelectPlayerManager Prefabs Prefabs_1",
+                "click SelectPlayerManager Prefabs Prefabs_4", "click SelectPlayerManager Btns close_btn", "frames 100");
+            Assert.Equal("徐州之战", M.MapNameText.text);
+            Assert.Equal(new[] { "刘备", "关羽", "赵云" }, new[] { 7, 8, 9 }.Select(k => Unit(k).PlayerName));
+            Assert.Equal(new[] { 40, 67, 41 }, new[] { 32, 33, 37 }.Select(k => Unit(k).PlayerProfession));
+            Assert.Empty(Scenes.Exceptions());
+        }
+
         [Fact]
         public void PathFinderGivesTheShortestPathAcrossTheFord()
         {
