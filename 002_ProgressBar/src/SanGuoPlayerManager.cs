@@ -79,9 +79,9 @@ public class SanGuoPlayerManager : MonoBehaviour
             if (Playerlist[item].InfoId == playerinfo.InfoId)
                 return;
         }
-        // The new uuid is 100 plus the current count, so the first entry gets 100. If entries are
-        // ever removed, this could collide with an existing key, and Add would then throw.
+        // The new uuid is 100 plus the current count, or the next one up that no hero holds.
         playerinfo.uuid = 100+Playerlist.Count;
+        while (Playerlist.ContainsKey(playerinfo.uuid)) playerinfo.uuid++;
         Playerlist.Add(playerinfo.uuid, playerinfo);
         UpdatePlayerList();
     }

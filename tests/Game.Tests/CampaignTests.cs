@@ -108,11 +108,12 @@ namespace Game.Tests
         public void WinningUnlocksTheNextStageAndGivesTheRewardsAndHeroes()
         {
             NewCampaign("hard2");
-            // Two enemies gone and the third at 1 HP: 关羽's strike ends the stage.
+            // Two enemies gone and the third at 1 HP: 关羽's strike ends the stage. 刘备 only rests, so
+            // he is not in the roster (101, 102) when the award heroes join.
             M.PlayerQuit(33, SanGuoStruct.PlayerType.Enemy);
             M.PlayerQuit(37, SanGuoStruct.PlayerType.Enemy);
             Unit(32).PlayerHP = 1;
-            Scenes.Run("tap 7", "click SanGuoSelectManager btns Move", "tap 13", "frames 30", "tap 9", "click SanGuoSelectManager btns Move",
+            Scenes.Run("tap 7", "click SanGuoSelectManager btns Rest", "frames 30", "tap 9", "click SanGuoSelectManager btns Move",
                 "tap 15", "frames 30", "tap 8", "click SanGuoSelectManager btns Move", "tap 26", "frames 200");
             Assert.True(M.playerGameResultManager.ResultWinPlane.activeInHierarchy);
             var hard = M.loadingManager.sanGuoGameProgess;
@@ -122,7 +123,7 @@ namespace Game.Tests
             Scenes.Run("click PlayerGameResultManager btns Closebox", "frames 60");
             Assert.Equal(silver + int.Parse(M.playerGameResultManager.SilverCount.text), M.playerMoneyManager.Silver);
             Assert.InRange(M.mainCityManager.playerEquipManager.GetPlayerEquipList().Count, 1, 3);
-            Assert.Contains(M.playermanager.GetPlayerList(), p => p.InfoId == 22);
+            Assert.Equal(new[] { 8, 9, 10, 22 }, M.playermanager.GetPlayerList().Select(p => p.InfoId).OrderBy(i => i));
             Scenes.Run("click PlayerGameResultManager btns rewardclose_btn");
             Assert.True(M.loadingManager.sanGuoGameProgess.gameObject.activeInHierarchy);
             Assert.Equal(2, M.mapid);
