@@ -135,10 +135,8 @@ public class SanGuoManager : MonoBehaviour
         gameselect.Init();
         playermanager.Init();
         selectplayermanager.Init();
-        sanguoOptionManager.Init();
         loadingMgr.Init(traceMgr, LoadingDef.VIDEO_TYPE.URL);
 
-        Time.timeScale = 1;
         playerMoneyManager.Init();
         dataMgr = new DataMgr();
         dataMgr.Init();
@@ -147,6 +145,8 @@ public class SanGuoManager : MonoBehaviour
         resourcesMgr.Init(traceMgr, LoadingDef.VIDEO_TYPE.URL);
         StartCoroutine(GetResourceList());
         mainCityManager.Init();
+        sanguoOptionManager.Init();
+        Time.timeScale = 1;
         playerGameResultManager.Init();
         StartCoroutine(GetAccountOpen());
         professionIntroduceManager.Init();

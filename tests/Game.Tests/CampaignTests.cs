@@ -155,6 +155,19 @@ namespace Game.Tests
             Assert.Equal(3, Unit(7).PlayerEXP);
         }
 
+        [Fact]
+        public void TheBattleMenuShowsTheSavedFightSetting()
+        {
+            foreach (var (fight, label) in new[] { (1, "动画开"), (0, "动画关") })
+            {
+                Scenes.Load("sanguo", () => PlayerPrefs.SetInt("fight", fight));
+                Assert.Equal(label, M.sanguoOptionManager.fightbtntext.text);
+            }
+            Scenes.Run("click SanguoOptionManager btns Fight");
+            Assert.True(SanGuoGameSettingInfo.fight);
+            Assert.Equal("动画开", M.sanguoOptionManager.fightbtntext.text);
+        }
+
         /// <summary>Stage 2 won: the picker pages by eight, and stage 3 opens the hero picker and builds its map.</summary>
         [Fact]
         public void ThePickerPagesByEightAndStageThreeIsPlayed()
