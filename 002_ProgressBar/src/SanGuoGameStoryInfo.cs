@@ -45,6 +45,10 @@ public class SanGuoGameStoryInfo : MonoBehaviour
     private void OnButtonClick(GameObject go)
     {
         storyindex = 999;
+        // Stops the typing and the stand's pending Finish, so the stage starts once.
+        StoryWriter.ReloadText();
+        EndingWriter.ReloadText();
+        CancelInvoke();
         Finish();
     }
 

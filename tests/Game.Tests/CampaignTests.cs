@@ -156,6 +156,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SkippingTheStoryBuildsTheMapOnce()
+        {
+            Scenes.Load("sanguo");
+            Scenes.Run("frames 400", "click LoadingManager btns Start", "click LoadingManager btns StartGame",
+                "click LoadingManager btns hard1", "frames 20", "click LoadingManager btns Skip", "frames 30",
+                "click SanGuoGameStoryInfo ship_btn", "frames 5", "tap 8", "click SanGuoSelectManager btns Move", "tap 26", "frames 300");
+            Assert.Equal("关羽", Unit(26)?.PlayerName);
+        }
+
+        [Fact]
         public void TheBattleMenuShowsTheSavedFightSetting()
         {
             foreach (var (fight, label) in new[] { (1, "动画开"), (0, "动画关") })
