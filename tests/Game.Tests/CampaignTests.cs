@@ -108,11 +108,12 @@ namespace Game.Tests
         public void WinningUnlocksTheNextStageAndGivesTheRewardsAndHeroes()
         {
             NewCampaign("hard2");
-            // Two enemies gone and the third at 1 HP: 关羽's strike ends the stage.
+            // Two enemies gone and the third at 1 HP: 关羽's strike ends the stage. 刘备 only rests, so
+            // he is not in the roster (101, 102) when the award heroes join.
             M.PlayerQuit(33, SanGuoStruct.PlayerType.Enemy);
             M.PlayerQuit(37, SanGuoStruct.PlayerType.Enemy);
             Unit(32).PlayerHP = 1;
-            Scenes.Run("tap 7", "click SanGuoSelectManager btns Move", "tap 13", "frames 30", "tap 9", "click SanGuoSelectManager btns Move",
+            Scenes.Run("tap 7", "click SanGuoSelectManager btns Rest", "frames 30", "tap 9", "click SanGuoSelectManager btns Move",
                 "tap 15", "frames 30", "tap 8", "click SanGuoSelectManager btns Move", "tap 26", "frames 200");
             Assert.True(M.playerGameResultManager.ResultWinPlane.activeInHierarchy);
             var hard = M.loadingManager.sanGuoGameProgess;
@@ -122,7 +123,7 @@ namespace Game.Tests
             Scenes.Run("click PlayerGameResultManager btns Closebox", "frames 60");
             Assert.Equal(silver + int.Parse(M.playerGameResultManager.SilverCount.text), M.playerMoneyManager.Silver);
             Assert.InRange(M.mainCityManager.playerEquipManager.GetPlayerEquipList().Count, 1, 3);
-            Assert.Contains(M.playermanager.GetPlayerList(), p => p.InfoId == 22);
+            Assert.Equal(new[] { 8, 9, 10, 22 }, M.playermanager.GetPlayerList().Select(p => p.InfoId).OrderBy(i => i));
             Scenes.Run("click PlayerGameResultManager btns rewardclose_btn");
             Assert.True(M.loadingManager.sanGuoGameProgess.gameObject.activeInHierarchy);
             Assert.Equal(2, M.mapid);
@@ -152,6 +153,54 @@ namespace Game.Tests
             Assert.Equal("黄巾之乱", M.MapNameText.text);
             Assert.Equal("关羽", Unit(7).PlayerName);
             Assert.Equal(3, Unit(7).PlayerEXP);
+        }
+
+        [Fact]
+        public void SkippingTheStoryBuildsTheMapOnce()
+        {
+            Scenes.Load("sanguo");
+            Scenes.Run("frames 400", "click LoadingManager btns Start", "click LoadingManager btns StartGame",
+                "click LoadingManager btns hard1", "frames 20", "click LoadingManager btns Skip", "frames 30",
+                "click SanGuoGameStoryInfo ship_btn", "frames 5", "tap 8", "click SanGuoSelectManager btns Move", "tap 26", "frames 300");
+            Assert.Equal("关羽", Unit(26)?.PlayerName);
+        }
+
+        [Fact]
+        public void TheBattleMenuShowsTheSavedFightSetting()
+        {
+            foreach (var (fight, label) in new[] { (1, "动画开"), (0, "动画关") })
+            {
+                Scenes.Load("sanguo", () => PlayerPrefs.SetInt("fight", fight));
+                Assert.Equal(label, M.sanguoOptionManager.fightbtntext.text);
+            }
+            Scenes.Run("click SanguoOptionManager btns Fight");
+            Assert.True(SanGuoGameSettingInfo.fight);
+            Assert.Equal("动画开", M.sanguoOptionManager.fightbtntext.text);
+        }
+
+        /// <summary>Stage 2 won: the picker pages by eight, and stage 3 opens the hero picker and builds its map.</summary>
+        [Fact]
+        public void ThePickerPagesByEightAndStageThreeIsPlayed()
+        {
+            Scenes.Load("sanguo", () =>
+            {
+                Roster(7, 1, 8, 40, 9, 67, 10, 1, 22, 40);
+                PlayerPrefs.SetString("hardlist", "{\"list\":[{\"gameid\":1,\"hardtype\":1},{\"gameid\":2,\"hardtype\":1},{\"gameid\":3}]}");
+            });
+            Scenes.Run("frames 100");
+            var picker = M.loadingManager.sanGuoGameProgess;
+            picker.Show();
+            Scenes.Run("click SanGuoGameProgess btns btn_next");
+            Assert.Equal(Enumerable.Range(9, 8), picker.selectgame.Select(p => p.id));
+            Scenes.Run("click SanGuoGameProgess btns btn_pre", "click SanGuoGameProgess selectgame selectgame_2",
+                "click SanGuoGameProgess btns hard1", "frames 100");
+            Assert.Equal("3", M.selectplayermanager.PlayerCount.text);
+            Scenes.Run("click SelectPlayerManager Prefabs Prefabs_0", "click SelectPlayerManager Prefabs Prefabs_1",
+                "click SelectPlayerManager Prefabs Prefabs_4", "click SelectPlayerManager Btns close_btn", "frames 100");
+            Assert.Equal("徐州之战", M.MapNameText.text);
+            Assert.Equal(new[] { "刘备", "关羽", "赵云" }, new[] { 7, 8, 9 }.Select(k => Unit(k).PlayerName));
+            Assert.Equal(new[] { 40, 67, 41 }, new[] { 32, 33, 37 }.Select(k => Unit(k).PlayerProfession));
+            Assert.Empty(Scenes.Exceptions());
         }
 
         [Fact]
