@@ -158,6 +158,10 @@ public class RollInfoManager : MonoBehaviour
     //获取几率列表
     public void rollgailv()
     {
+        // Built afresh on every call, so a second call gives the same chances.
+        listmainpro.Clear();
+        listsecondpro.Clear();
+        finallist.Clear();
      
             // Each main entry's chance is its weight over its table's total, e.g. weights 30 and
             // 70 give 0.3 and 0.7. An empty or all-zero table divides by zero and yields NaN.
@@ -177,9 +181,15 @@ public class RollInfoManager : MonoBehaviour
                    mitem.itemId = item.itemId;
                   
                    mitem.itempro = (float)item.itemWeight/(float)totalWeight;
-                    // Keyed by sub-table id, so a sub-table referenced from two main tables throws
-                    // on the duplicate Add; calling rollgailv twice throws for the same reason.
-                    listmainpro.Add(mitem.itemId,mitem);
+                    // Keyed by sub-table id, so a sub-table referenced from two main tables has its
+                    // chances summed into one entry.
+                    _MPro mpo;
+                    listmainpro.TryGetValue(mitem.itemId, out mpo);
+                    if (mpo != null)
+                    {
+                        mitem.itempro += mpo.itempro;
+                    }
+                    listmainpro[mitem.itemId] = mitem;
                 }
             }
 
@@ -187,6 +197,8 @@ public class RollInfoManager : MonoBehaviour
 
             foreach (var itemkey in listsecond.Keys)
             {
+            // A sub-table that no main table references is never rolled, so it adds no chance.
+            if (!listmainpro.ContainsKey(itemkey)) continue;
             int totalWeight = 0;
             List<_MPro> miditem = new List<_MPro>();
             List<_Item> sublist = listsecond[itemkey];
@@ -200,7 +212,7 @@ public class RollInfoManager : MonoBehaviour
                     subitem.itemId = item.itemId;
                     // Item chance = its share of the sub-table times that sub-table's main chance,
                     // scaled down by 10. Example: weight 20 of 100 in a sub-table with main chance
-                    // 0.5 gives 0.2 * 0.5 / 10 = 0.01. Throws if a sub-table has no main entry.
+                    // 0.5 gives 0.2 * 0.5 / 10 = 0.01.
                     subitem.itempro = (float)item.itemWeight / (float)totalWeight * listmainpro[itemkey].itempro/10;
                     _SecPro po;
                     listsecondpro.TryGetValue(subitem.itemId, out po);

@@ -61,6 +61,11 @@ namespace Game.Tests
             int[] equips = { 1001, 1002, 2001, 3001, 3002, 4001 };
             Assert.All(City.Lottery(2001), id => Assert.Contains(id, equips));
             Assert.Equal(8, City.Lottery(2001).Count);
+
+            // The chance list skips sub-table 401, which no main table names, and is the same when built again.
+            City.rollInfoManager.rollgailv();
+            City.rollInfoManager.rollgailv();
+            Assert.Equal(0.03, City.rollInfoManager.getlist()[10001], 4);
         }
 
         [Fact]
