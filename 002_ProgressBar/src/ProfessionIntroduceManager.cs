@@ -104,9 +104,8 @@ public class ProfessionIntroduceManager : MonoBehaviour
         }
         if (profress.canchange == 0 && profress.nextexp == 0)
             return;
-        // Destroys the nodes deeper than the clicked row. The loop stops at 1, so listhero[0] is
-        // never removed here.
-        for (int i = listhero.Count - 1; i > 0; i--)
+        // Destroys the nodes deeper than the clicked row.
+        for (int i = listhero.Count - 1; i >= 0; i--)
         {
 
             var prefabitem = listhero[i].GetComponent<ProfessionIntroducePrefab>();
@@ -182,6 +181,7 @@ public class ProfessionIntroduceManager : MonoBehaviour
             Lines[idx].transform.localPosition = new Vector3(posx[1], Lines[idx].transform.localPosition.y, Lines[idx].transform.localPosition.z);
             Lines[idx].GetComponent<RectTransform>().sizeDelta = new Vector2(linelength[1], 16);
         }
+        Lines[idx].SetActive(true);
     }
 
     public void Show()

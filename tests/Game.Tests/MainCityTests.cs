@@ -220,6 +220,7 @@ namespace Game.Tests
             Scenes.Run("click MainCityManager btns exit_btn", "click LoadingManager btns open", "tap ProfessionIntroducePrefab");
             Assert.True(Scenes.Script<ProfessionIntroduceManager>().gameObject.activeSelf);
             Assert.Equal(new[] { "军师1", "谋士1" }, Scenes.Script<ProfessionIntroduceManager>().PrefabPostion.GetComponentsInChildren<ProfessionIntroducePrefab>().Select(p => p.name.text));
+            Assert.True(Scenes.Script<ProfessionIntroduceManager>().Lines[0].activeSelf);
         }
 
         [Fact]
