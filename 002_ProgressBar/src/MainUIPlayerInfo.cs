@@ -95,6 +95,15 @@ public class MainUIPlayerInfo : ManagerBase
                 Application.Quit();
                 break;
             case "Icon_btn":
+                // The picker offers the heads of the heroes in the roster.
+                listplayer.Clear();
+                foreach (SanGuoStruct.PlayerInfo info in SanGuoManager.instance.playermanager.GetPlayerList())
+                {
+                    if (!listplayer.Contains(info.InfoId))
+                    {
+                        listplayer.Add(info.InfoId);
+                    }
+                }
                 UpdateSkillItem(listplayer);
                 PlayerIconPlane.SetActive(true);
                 break;
@@ -240,7 +249,7 @@ public class MainUIPlayerInfo : ManagerBase
             }
             else
             {
-                GameObject go = Instantiate(Resources.Load("Prefab/Enchant/enchantprefab"), SelectConent) as GameObject;
+                GameObject go = Instantiate(Resources.Load<GameObject>("Prefab/Enchant/enchantprefab"), SelectConent) as GameObject;
                 // Grid of four columns, 125 apart, rows 130 down; icon 5 lands at x 195, y -210.
                 int x = 70 + i % 4 * 125;
                 int y = -80 - (i / 4) * 130;

@@ -232,6 +232,8 @@ namespace Game.Tests
             Assert.Equal("关", info.MusciText.text);
             Scenes.Run("click MainUIPlayerInfo btns info_btn", "click MainUIPlayerInfo btns fight_btn", "click MainUIPlayerInfo btns applykey_btn", "click MainUIPlayerInfo btns changename_btn");
             Assert.True(info.SettingPlane.activeSelf && info.CDKPlane.activeSelf && info.ChangeNamePlane.activeSelf);
+            Scenes.Run("click MainUIPlayerInfo btns Icon_btn");
+            Assert.Equal(3, info.SelectConent.GetComponentsInChildren<EnchantPrefabInfo>().Length);
             Scenes.Run("click MainUIPlayerInfo btns cdkcancel_btn", "click MainUIPlayerInfo btns changecancel_btn", "click MainUIPlayerInfo btns loginout_btn");
             Assert.False(info.CDKPlane.activeSelf || info.ChangeNamePlane.activeSelf);
             Assert.True(Application.quit);
