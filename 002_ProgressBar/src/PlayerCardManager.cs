@@ -33,6 +33,7 @@ public class PlayerCardManager : ManagerBase
 		}
 		else
 		{
+			playerlevel.gameObject.SetActive(true);
 			playerlevel.text = string.Format("LV:{0}",info.level); 
 		}
 		UpdatePlayerStar (info.star);
