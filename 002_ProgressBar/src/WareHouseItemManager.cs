@@ -180,7 +180,7 @@ public class WareHouseItemManager : MonoBehaviour
             case "btn_item_pre":
                 equipidx--;
                 // There is no upper clamp for the next button; UpdateItemUI wraps the page back to
-                // 0 once it passes Count / 4.
+                // 0 once it passes the last page.
                 equipidx = Mathf.Max(0, equipidx);
                 UpdateItemUI();
                 break;
@@ -190,8 +190,8 @@ public class WareHouseItemManager : MonoBehaviour
                 break;
             case "btn_hero_next":
                 index++;
-                // Integer division: with 12 heroes the index may reach 2, and that page is empty.
-                index = Mathf.Min(index, listplayer.Count / 6);
+                // The last page holds the last hero: with 12 heroes the index stops at 1.
+                index = Mathf.Min(index, (listplayer.Count - 1) / 6);
                 UpdatePlayerHeroUI();
                 break;
             case "btn_hero_pre":
@@ -219,7 +219,7 @@ public class WareHouseItemManager : MonoBehaviour
     {
         HideUI();
         int max = 0;
-        int total = listplayer.Count / 6;
+        int total = (listplayer.Count - 1) / 6;
         if (index > total)
         {
             index = 0;
@@ -253,9 +253,8 @@ public class WareHouseItemManager : MonoBehaviour
         {
             return;
         }
-        int total = listequip.Count / 4;
-        // With 8 items, Count / 4 is 2, so page 2 is allowed and shows nothing before the next
-        // press wraps to 0.
+        int total = (listequip.Count - 1) / 4;
+        // With 8 items the last page is 1, so the next press from it wraps to 0.
         if (equipidx > total)
         {
             equipidx = 0;
