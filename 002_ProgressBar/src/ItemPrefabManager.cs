@@ -38,6 +38,7 @@ public class ItemPrefabManager : MonoBehaviour
             Icon.gameObject.SetActive(false);
             ItemPrice.gameObject.SetActive(false);
             Out.gameObject.SetActive(false);
+            CloseWeaponFlash();
             return;
         }
         Icon.gameObject.SetActive(true);
