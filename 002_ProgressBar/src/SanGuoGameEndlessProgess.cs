@@ -214,6 +214,10 @@ public class SanGuoGameEndlessProgess : ManageBase {
         {
             var hardlist = new SanGuoStruct.GameHardList();
             hardlist = JsonUtility.FromJson<SanGuoStruct.GameHardList>(result);
+            foreach (var hard in hardlist.list)
+            {
+                HardList.Add(hard.gameid, hard);
+            }
         }
 
         SaveDifficulty();

@@ -99,8 +99,11 @@ namespace Game.Tests
         [Fact]
         public void TheTreasurePanelShowsThePiecesKeptInTheSavesAndTheyStrengthenTheHeroes()
         {
-            Scenes.Load("sanguo", () => PlayerPrefs.SetString("playerequipinfolist",
-                "{\"list\":[{\"equipid\":1002,\"num\":2},{\"equipid\":3002,\"num\":1}]}"));
+            Scenes.Load("sanguo", () =>
+            {
+                PlayerPrefs.SetString("playerequipinfolist", "{\"list\":[{\"equipid\":1002,\"num\":2},{\"equipid\":3002,\"num\":1}]}");
+                PlayerPrefs.SetString("hardlist", "{\"list\":[{\"gameid\":1,\"hardtype\":1},{\"gameid\":2,\"hardtype\":2}]}");
+            });
             Scenes.Run("frames 10", "click LoadingManager btns Start", "click LoadingManager btns ForeverGame",
                 "click SanGuoEndLessManager Btns open", "frames 5");
             Assert.True(Menu.treasureManager.gameObject.activeInHierarchy);
@@ -109,6 +112,8 @@ namespace Game.Tests
             Assert.Equal(new[] { "0", "2", "0", "0", "1", "0" }, tiles.Select(t => t.ItemCount.text));
             Assert.Equal("equip_1002", tiles[1].Icon.sprite.name);
             Assert.Contains("\"equipid\":1002,\"num\":2", SavedEquip);
+            Menu.sanGuoGameProgess.GetDifficulty();
+            Assert.Equal((1, 2), (Menu.sanGuoGameProgess.GetDifficultyType(1).hardtype, Menu.sanGuoGameProgess.GetDifficultyType(2).hardtype));
 
             Scenes.Run("click SanGuoGameEndlessProgess selectgame selectgame_0", "click SanGuoGameEndlessProgess btns hard1", "frames 100");
             Assert.All(Units(PlayerType.Player), h =>
