@@ -55,6 +55,10 @@ public class KnightPlayerManager : MonoBehaviour
 
     public void CreateBullet()
     {
+        if (Enemy == null)
+        {
+            return;
+        }
         GameObject bullet = ObjectPool.GetInstance().GetObj("Bullet");
         bullet.transform.SetParent(Postion.transform);
         bullet.transform.localPosition = Vector3.zero;

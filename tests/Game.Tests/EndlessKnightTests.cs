@@ -271,6 +271,11 @@ namespace Game.Tests
             Scenes.Run("frames 30");
             Assert.Equal(0, bullet.transform.position.x - at.x, 3);
             Assert.Equal(150, bullet.transform.position.y - at.y, 1);
+
+            K.playerManager.Enemy = null;
+            Scenes.Run("key J", "click RockManager btns atk_btn", "frames 2");
+            Assert.Equal(2, K.GetComponentsInChildren<BulletManager>(true).Length);
+            Assert.Empty(Scenes.Exceptions());
         }
 
         [Fact]
