@@ -98,23 +98,23 @@ public class PlayerInfo : MonoBehaviour
     }
     /// <summary>
     /// Stats are first reset to the profession base, so repeated calls do not stack bonuses. The HP
-    /// ratio is taken before the HP bonus is added. The caps are ATK 600, DEF 400 and HP max 800.
+    /// ratio is taken before that reset. The caps are ATK 600, DEF 400 and HP max 800.
     /// </summary>
     public void Strengthen(SanGuoStruct.StrengthenInfo strengthenInfo)
     {
 
-        UpdateProInfoValue((int)PlayerMoveType, PlayerProfession);
         float per = 0;
         per = PlayerHP * 1.0f / PlayerHPMax;
+        UpdateProInfoValue((int)PlayerMoveType, PlayerProfession);
         PlayerHPMax += strengthenInfo.hp;
         PlayerATK += strengthenInfo.atk;
         PlayerDEF += strengthenInfo.def;
         PlayerAction += strengthenInfo.move;
         PlayerATK = Mathf.Min(600, PlayerATK);
         PlayerDEF = Mathf.Min(400, PlayerDEF);
+        PlayerHPMax = Mathf.Min(800, PlayerHPMax);
         PlayerHP = Mathf.CeilToInt(PlayerHPMax * per);
         PlayerHP = Mathf.Min(PlayerHP, PlayerHPMax);
-        PlayerHPMax = Mathf.Min(800, PlayerHPMax);
     }
 
     public void PlayerStrengthenLevelUp(int atk, int def)

@@ -135,6 +135,11 @@ namespace Game.Tests
                 var pro = M.gamedata.getprofession(e.PlayerProfession);
                 Assert.Equal((pro.hp + 202, pro.hp + 202, pro.atk + 101, pro.def + 51), (e.PlayerHPMax, e.PlayerHP, e.PlayerATK, e.PlayerDEF));
             });
+            PlayerInfo hurt = Units(PlayerType.Enemy)[0];
+            float per = (hurt.PlayerHP = hurt.PlayerHPMax / 3) * 1.0f / hurt.PlayerHPMax;
+            Arrivals(400);
+            Assert.All(Units(PlayerType.Enemy).Where(e => e != hurt), e => Assert.Equal((800, 800), (e.PlayerHPMax, e.PlayerHP)));
+            Assert.Equal(Mathf.CeilToInt(800 * per), hurt.PlayerHP);
         }
 
         [Fact]
