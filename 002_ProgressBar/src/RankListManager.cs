@@ -69,7 +69,7 @@ public class RankListManager : ManageBase
         string url = "http://" + SanGuoManager.instance.dataNet.loginIP + ":20090/ranklist/houtai/qwdqwdqwdqw";
         WWWForm form = new WWWForm();
         form.AddField("accountid", SanGuoManager.instance.GetQuickName());
-        WWW getData = new WWW(url, form);
+        using WWW getData = new WWW(url, form);
         yield return getData;
         if (getData.error != null)
         {
@@ -119,7 +119,7 @@ public class RankListManager : ManageBase
     }
     /// <summary>
     /// Reuses pooled row objects in order and instantiates only when the pool is short. Rows beyond
-    /// listitem.Count are left untouched.
+    /// listitem.Count are hidden.
     /// </summary>
     public void CreateList(List<RankItem> listitem)
     {
@@ -146,6 +146,10 @@ public class RankListManager : ManageBase
             go.transform.localPosition = new Vector3(MapStartPos.x, MapStartPos.y - (indexid) * 100, 0);
             var ritem = go.GetComponent<RankListInfo>();
             ritem.UpdateUI(item);
+        }
+        for (int i = listitem.Count; i < listitemlist.Count; i++)
+        {
+            listitemlist[i].SetActive(false);
         }
     }
 

@@ -82,7 +82,7 @@ namespace Game.Tests
             Assert.Equal((M.GetQuickName(), 120), online.server.scores[M.GetQuick()]);
 
             RankListManager ranks = Menu.rankListManager;
-            string[] Rows() => ranks.listitemlist.Select(r => r.GetComponent<RankListInfo>())
+            string[] Rows() => ranks.listitemlist.Where(r => r.activeSelf).Select(r => r.GetComponent<RankListInfo>())
                 .Select(r => r.ranktext.text + " " + r.nametext.text + " " + r.pointtext.text).ToArray();
             Scenes.Run("click SanGuoEndLessManager Btns ranklist", "click RankListManager Btns refresh_btn", "frames 2");
             Assert.Equal(new[] { "1 张三 500", "2 " + M.GetQuickName() + " 120" }, Rows());
@@ -93,6 +93,9 @@ namespace Game.Tests
                 "click RankListManager Btns confirm_btn", "frames 2", "click RankListManager Btns refresh_btn", "frames 2");
             Assert.Equal(("关云长", "关云长"), (ranks.Name.text, M.GetQuickName()));
             Assert.Equal(new[] { "1 张三 500", "2 关云长 120" }, Rows());
+            online.server.scores.Remove("SG-other");
+            Scenes.Run("click RankListManager Btns refresh_btn", "frames 2");
+            Assert.Equal(new[] { "1 关云长 120" }, Rows());
             Assert.Empty(Scenes.Exceptions());
         }
 
