@@ -1166,6 +1166,7 @@ public class SanGuoManager : MonoBehaviour
             int key = RandomPostion();
             if (key == -1)
             {
+                Destroy(obj);
                 continue;
             }
             info.X = key / row;
