@@ -197,8 +197,8 @@ public class BoomCardGameMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// Slot of the last clicked card; the play button and drag drop both play selfcard[index], not
-    /// necessarily the dragged card.
+    /// Slot of the last clicked card, played by the play button; a drag drop plays the dragged card
+    /// itself.
     /// </summary>
     int index = 0;
     void OnCardClick(GameObject go) //选中卡牌
@@ -271,12 +271,12 @@ public class BoomCardGameMgr : MonoBehaviour
                 {
                     // The pull-down card may only be played while the turn type is PullDown; every
                     // other card is sent whatever the turn type.
-                    if(selfcard[index]._cardid == pulldownid && playcardtype == PlayCardType.PullDown)
+                    if(card._cardid == pulldownid && playcardtype == PlayCardType.PullDown)
                     {
-                        SanGuoManager.cmd.game.PlayCard(selfcard[index]._cardid, boomidx); //告诉服务器打出手里面的卡牌
-                    }else if(selfcard[index]._cardid != pulldownid)
+                        SanGuoManager.cmd.game.PlayCard(card._cardid, boomidx); //告诉服务器打出手里面的卡牌
+                    }else if(card._cardid != pulldownid)
                     {
-                        SanGuoManager.cmd.game.PlayCard(selfcard[index]._cardid, boomidx);
+                        SanGuoManager.cmd.game.PlayCard(card._cardid, boomidx);
                     }
                 }
             }
