@@ -197,10 +197,10 @@ public class BoomCardGameMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// Slot of the last clicked card, played by the play button; a drag drop plays the dragged card
-    /// itself.
+    /// Slot of the selected card, played by the play button; -1 while none is, as after the hand is
+    /// rebuilt. A drag drop plays the dragged card itself.
     /// </summary>
-    int index = 0;
+    int index = -1;
     void OnCardClick(GameObject go) //选中卡牌
     {
         // A drag also raises a click on release; skipping it here keeps the drop from toggling the
@@ -303,6 +303,10 @@ public class BoomCardGameMgr : MonoBehaviour
                 Change.SetActive(false);
                 break;
             case "play_btn": //使用卡牌
+                if (index < 0) //没有选中的卡牌
+                {
+                    break;
+                }
                 // Same pull-down rule as the drag drop: it is sent only during a PullDown turn.
                 if (selfcard[index]._cardid == pulldownid && playcardtype == PlayCardType.PullDown)
                 {
@@ -321,6 +325,7 @@ public class BoomCardGameMgr : MonoBehaviour
     public void UpdateSelfCard() //更新玩家手里面的牌
     {
         HideSelfCard(); //隐藏牌
+        index = -1; //重排后没有选中的卡牌
         // Slots are filled from index 0, so a hand larger than selfcard.Length would run past the
         // array.
         for (int i = 0; i < playercards.Count; i++)

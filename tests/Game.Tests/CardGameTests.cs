@@ -103,9 +103,17 @@ namespace Game.Tests
             int type = SanGuoManager.instance.gamedata.getCardInfo(card).type;
             int seat = Enumerable.Range(1, 3).First(k => !room.finish[k]);
             left.Remove(card);
-            Step((BoomCardGameMgr.PlayCardType)type + " 0", "tap card_" + slot, "click BoomCardGameMgr btns play_btn");
+            bool over = Step((BoomCardGameMgr.PlayCardType)type + " 0", "tap card_" + slot, "click BoomCardGameMgr btns play_btn");
             if (card == 10003) Assert.Equal("第" + (room.deck.IndexOf(10001) + 1) + "张是惊喜", Scenes.Script<RredictPlaneMgr>().Tip.text);
             if (card == 10004) Assert.Equal(room.hands[seat], Scenes.Script<XrayPlaneMgr>().OutCards.Where(c => c.gameObject.activeSelf).Select(c => c._cardid));
+            if (type == 0 && !over)
+            {
+                // Pressed again with no card chosen, the play button plays nothing.
+                int again = Online.Mark();
+                Scenes.Run("click BoomCardGameMgr btns play_btn");
+                Draw();
+                lock (Debug.logs) Assert.DoesNotContain("RtPlayCard", Debug.logs.Skip(again).TakeWhile(l => l != "RtDrawCard"));
+            }
             if (type == 2 || type == 6) Step("Draw 0", "tap PlayerHeads_" + seat);
             if (type == 5) Step("Draw 0", "tap PlayerHeads_0");
             if (type == 3) Step("Draw 0", "tap card_0");
