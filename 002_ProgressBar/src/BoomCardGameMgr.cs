@@ -639,6 +639,11 @@ public class BoomCardGameMgr : MonoBehaviour
 
     public void PlayCard(SC_PlayCard _buff) //更新手里面的卡牌信息
     {
+        // A play the server refused (result not 0) leaves the card in the hand, as the server keeps it.
+        if (_buff.result != 0)
+        {
+            return;
+        }
         // Removes one matching id only, so a duplicate card stays in the hand.
         playercards.Remove(_buff.cardid); //通过卡牌的唯一索引值，来删除元素
         UpdateSelfCard();

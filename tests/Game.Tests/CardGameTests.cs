@@ -40,6 +40,15 @@ namespace Game.Tests
             Scenes.Run("click BoomCardGameMgr btns draw_btn");
             Online.Until(() => Online.Logged(mark, "RtNotifyGameTurn Draw 0") || Online.Logged(mark, "RtNotifyGameTurn PullDown 0") || Online.Logged(mark, "RtGameOver"));
             if (!Online.Logged(mark, "RtNotifyGameTurn PullDown 0")) return Online.Logged(mark, "RtGameOver");
+            // Another card played on the bomb is refused and stays in the hand.
+            List<int> hand = Hand();
+            int slot = hand.FindIndex(c => c != 10002), refused = Online.Mark();
+            if (slot >= 0)
+            {
+                Scenes.Run("tap card_" + slot, "click BoomCardGameMgr btns play_btn");
+                Online.Until(() => Online.Logged(refused, "RtPlayCard"));
+            }
+            Assert.Equal(hand, Hand());
             Step("Thinkback 0", "click BoomPlaneMgr btns pulldown_btn");
             return Step("Draw 0", "click BoomPlaneMgr PullDownBtns pull_btn_0");
         }
