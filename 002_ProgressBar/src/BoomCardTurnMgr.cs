@@ -70,7 +70,7 @@ public class BoomCardTurnMgr : MonoBehaviour
         tweener = TurnOnPlane.transform.DOLocalRotate(value, 5);
         // Independent update keeps it spinning while Time.timeScale is 0.
         tweener.SetUpdate(true);
-        tweener.SetEase(Ease.Unset);
+        tweener.SetEase(Ease.Linear);
         tweener.SetLoops(-1, LoopType.Restart);
     }
 
@@ -80,7 +80,7 @@ public class BoomCardTurnMgr : MonoBehaviour
         value.Set(0, 0, TurnOnPlane.transform.rotation.eulerAngles.z - 360);
         tweener = TurnOnPlane.transform.DOLocalRotate(value, 5);
         tweener.SetUpdate(true);
-        tweener.SetEase(Ease.Unset);
+        tweener.SetEase(Ease.Linear);
         tweener.SetLoops(-1, LoopType.Restart);
     }
 
