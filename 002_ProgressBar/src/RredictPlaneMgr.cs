@@ -27,6 +27,7 @@ public class RredictPlaneMgr : MonoBehaviour
         // idx is 0-based, so idx 0 shows as card 1.
         Tip.text = string.Format(content, (idx + 1) + "");
         OutCard.UpdateUI(10003);
+        CancelInvoke("Close"); //新的展示重新计时
         Invoke("Close", 5.0f);
     }
 

@@ -28,6 +28,7 @@ public class XrayPlaneMgr : MonoBehaviour
             OutCards[i].gameObject.SetActive(true);
             OutCards[i].UpdateUI(cards[i]);
         }
+        CancelInvoke("Close"); //新的展示重新计时
         Invoke("Close", 5.0f);
     }
     public void HideCard()
