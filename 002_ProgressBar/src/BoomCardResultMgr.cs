@@ -11,7 +11,7 @@ using GameProtocolClient;
 public class BoomCardResultMgr : MonoBehaviour {
     public GameObject CanvasShareObj;
     bool isProcessing = false;
-    bool isFocus = false;
+    bool isFocus = true; //按下分享时应用处于焦点
     string content = "我已经获得了第{0}名!开局五张牌，获胜全靠拆~快加入群100200300，一起战斗吧！";
     string rankcontent = "第{0}名";
     public GameObject[] btns;
