@@ -53,6 +53,8 @@ public class SocketHelper
 
     private void ReceiveSorket()
     {
+        // Kept for this thread: Closed on the main thread nulls the field while Receive still blocks.
+        Socket socket = this.socket;
         while (true)
         {
             //服务器处于连接状态
@@ -95,6 +97,10 @@ public class SocketHelper
             socket.Shutdown(SocketShutdown.Both);
             socket.Close();
         }
+        else if (socket != null) //未连接(如连接超时)也要释放
+        {
+            socket.Close();
+        }
         socket = null;
     }
 
@@ -129,9 +135,9 @@ public class SocketHelper
                 Debug.Log("Failed to SendMessage server.");
             }
         }
-        catch
+        catch (Exception e)
         {
-            Debug.Log("send message error");
+            Debug.Log("send message error " + e);
         } 
         
     }
