@@ -167,6 +167,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DisconnectingAConnectedSocketEndsItsListenThread()
+        {
+            using Online online = new Online();
+            Scenes.Load("sanguo");
+            VALBEZA.ClientSocket socket = new VALBEZA.ClientSocket("127.0.0.1", 26000, System.Net.Sockets.AddressFamily.InterNetwork);
+            socket.IANA = NetService.LoginService.CurrentService();
+            socket.ConnectToServer();
+            Assert.True(socket.IsConnectionSuccessful);
+            Assert.True(System.Threading.Tasks.Task.Run(socket.DownConnect).Wait(5000));
+        }
+
+        [Fact]
         public void AStageListInTheQueueDoesNotHoldUpTheRepliesAfterIt()
         {
             using Online online = new Online();

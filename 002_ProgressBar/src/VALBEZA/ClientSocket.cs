@@ -119,6 +119,7 @@ namespace VALBEZA
         {
             if (this.tcpClient != null)
             {
+                this.isListening = false;
                 if (this.NetStream != null)
                 {
                     this.NetStream.Close();
@@ -129,8 +130,8 @@ namespace VALBEZA
                 }
                 if (this.ListenThread != null)
                 {
-                    // Closing the stream first makes the blocked Read fail, so Join can return
-                    // instead of waiting for more data.
+                    // isListening is cleared and the stream closed first, so the blocked Read fails,
+                    // the listen loop ends and Join can return instead of waiting for more data.
                     this.ListenThread.Join();
                 }
             }
