@@ -155,10 +155,7 @@ public class LoadingMgr : MonoBehaviour
                 }
                 else
                 {
-                    if (infoList[0].IsVideo() == false)
-                    {
-                        StartCoroutine(LoadingItemFromLocal(infoList[0], "file:///" + loadedPath));
-                    }
+                    StartCoroutine(LoadingItemFromLocal(infoList[0], "file:///" + loadedPath));
                 }
             }
         }
@@ -228,13 +225,13 @@ public class LoadingMgr : MonoBehaviour
                         {
                             SanGuoManager.instance.resourcesMgr.SaveVideoUrlNet(_info.GetFileName(), www.bytes, "file:///" + _localPath);
                         }
-                        SanGuoManager.instance.resourcesMgr.version.SaveVideo(_info.GetFileName(), _info.GetVersion());
                         if (isCheckSize)
                         {
                             if (checkVideoSizeFun != null)
                             {
                                 if (checkVideoSizeFun(_info.GetFileName(), www.size))
                                 {
+                                    SanGuoManager.instance.resourcesMgr.version.SaveVideo(_info.GetFileName(), _info.GetVersion());
                                     LoadingItemSuccess();
                                 }
                                 else
@@ -264,6 +261,7 @@ public class LoadingMgr : MonoBehaviour
                         }
                         else
                         {
+                            SanGuoManager.instance.resourcesMgr.version.SaveVideo(_info.GetFileName(), _info.GetVersion());
                             LoadingItemSuccess();
                         }
                     }

@@ -179,6 +179,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AVideoIsKeptAsCurrentOnlyOnceItPassesTheSizeCheckAndACurrentOneLoadsFromDisk()
+        {
+            using Online online = new Online();
+            online.Start();
+            LoadingMgr loading = SanGuoManager.instance.loadingMgr;
+            loading.SetIsCheckSize(true);
+            loading.checkVideoSizeFun = (name, size) => false;
+            loading.AddLoadingInfo(new LoadingInfo(string.Empty, "card", 7, LoadingDef.TYPE_VIDEO));
+            int mark = Online.Mark();
+            loading.StartLoading();
+            Online.Until(() => Online.Logged(mark, "LoadingMgr : Loading net fail : http://127.0.0.1/bxsg_conf/card"));
+            Assert.False(SanGuoManager.instance.resourcesMgr.version.IsVideoVersion("card", 7));
+
+            loading.Clear();
+            SanGuoManager.instance.resourcesMgr.version.SaveVideo("card", 7);
+            loading.AddLoadingInfo(new LoadingInfo(string.Empty, "card", 7, LoadingDef.TYPE_VIDEO));
+            mark = Online.Mark();
+            loading.StartLoading();
+            Online.Until(() => Online.Logged(mark, "LoadingMgr : Loading Success"));
+            Assert.False(Online.Logged(mark, "LoadingMgr : Loading net"));
+        }
+
+        [Fact]
         public void AStageListInTheQueueDoesNotHoldUpTheRepliesAfterIt()
         {
             using Online online = new Online();
