@@ -388,7 +388,6 @@ public class LoadingManager : MonoBehaviour
 			alpha = 1;
 			IntroduceIcon.color = new Color(IntroduceIcon.color.r, IntroduceIcon.color.g, IntroduceIcon.color.b, alpha);
 			CancelInvoke();
-			PlayerGameAnimator4();
 		}
 	}
 

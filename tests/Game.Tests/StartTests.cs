@@ -29,6 +29,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheIntroIconFadesInOnceAndStaysOpaque()
+        {
+            Scenes.Load("sanguo");
+            LoadingManager loading = Scenes.Script<LoadingManager>();
+            loading.PlayerGameAnimator4();
+            Scenes.Run("frames 60");
+            Assert.Equal(1f, loading.IntroduceIcon.color.a);
+        }
+
+        [Fact]
         public void VersionCheckAlertsOnlyWhenTheTableDiffers()
         {
             Scenes.Load("sanguo");
