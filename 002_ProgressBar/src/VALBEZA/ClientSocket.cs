@@ -77,12 +77,8 @@ namespace VALBEZA
             set
             {
                 this._iana = value;
-                // The delegate is bound once, so later IANA assignments change the property but
-                // not the handler that gets called.
-                if (this.ana == null)
-                {
-                    this.ana = new AnalysisData(value.AnalySisData);
-                }
+                // The delegate follows each assignment, so incoming frames go to the latest handler.
+                this.ana = new AnalysisData(value.AnalySisData);
             }
         }
 
