@@ -106,6 +106,8 @@ namespace VALBEZA
             catch (Exception ex)
             {
                 this.IsConnectionSuccessful = false;
+                // Releases the socket of the failed attempt.
+                this.DownConnect();
                 global::NetService.SocketError = ex.Message;
                 global::NetService.tools.DebugLog("与服务器连接失败，原因:" + ex.Message);
             }
