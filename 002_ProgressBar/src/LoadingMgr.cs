@@ -463,6 +463,7 @@ public class LoadingMgr : MonoBehaviour
         if (infoList != null && infoList.Count > 0)
         {
             itemProgress = 0;
+            isLoadingItem = false;
             loadedProgress = loadedProgress + 1;
             if (loadingProgressFun != null)
             {
