@@ -13,7 +13,8 @@ public class LoadingInfo {
 
     public LoadingInfo(string _address, string _fileName, int _version, int _type)
     {
-        address = "http://" + SanGuoManager.instance.dataNet.loginIP + "/bxsg_conf/";
+        //未给地址时使用服务器的默认地址
+        address = string.IsNullOrEmpty(_address) ? "http://" + SanGuoManager.instance.dataNet.loginIP + "/bxsg_conf/" : _address;
         fileName = _fileName;
         version = _version;
         type = _type;
