@@ -91,10 +91,16 @@ public class ResourcesFolder
                 File.Delete(path);
             }
             FileStream fs = new FileStream(path, FileMode.Create);
-            fs.Write(_data, 0, _data.Length);
-            fs.Flush();
-            fs.Close();
-            fs.Dispose();
+            try
+            {
+                fs.Write(_data, 0, _data.Length);
+                fs.Flush();
+            }
+            finally
+            {
+                fs.Close();
+                fs.Dispose();
+            }
             fs = null;
         }
     }
@@ -109,10 +115,16 @@ public class ResourcesFolder
                 File.Delete(path);
             }
             FileStream fs = new FileStream(path, FileMode.Create);
-            fs.Write(_data, 0, _data.Length);
-            fs.Flush();
-            fs.Close();
-            fs.Dispose();
+            try
+            {
+                fs.Write(_data, 0, _data.Length);
+                fs.Flush();
+            }
+            finally
+            {
+                fs.Close();
+                fs.Dispose();
+            }
             fs = null;
         }
     }
@@ -127,10 +139,16 @@ public class ResourcesFolder
                 File.Delete(path);
             }
             FileStream fs = new FileStream(path, FileMode.Create);
-            fs.Write(_data, 0, _data.Length);
-            fs.Flush();
-            fs.Close();
-            fs.Dispose();
+            try
+            {
+                fs.Write(_data, 0, _data.Length);
+                fs.Flush();
+            }
+            finally
+            {
+                fs.Close();
+                fs.Dispose();
+            }
             fs = null;
         }
     }
@@ -145,10 +163,16 @@ public class ResourcesFolder
                 File.Delete(path);
             }
             FileStream fs = new FileStream(path, FileMode.Create);
-            fs.Write(_data, 0, _data.Length);
-            fs.Flush();
-            fs.Close();
-            fs.Dispose();
+            try
+            {
+                fs.Write(_data, 0, _data.Length);
+                fs.Flush();
+            }
+            finally
+            {
+                fs.Close();
+                fs.Dispose();
+            }
             fs = null;
         }
     }
@@ -163,10 +187,16 @@ public class ResourcesFolder
                 File.Delete(path);
             }
             FileStream fs = new FileStream(path, FileMode.Create);
-            fs.Write(_data, 0, _data.Length);
-            fs.Flush();
-            fs.Close();
-            fs.Dispose();
+            try
+            {
+                fs.Write(_data, 0, _data.Length);
+                fs.Flush();
+            }
+            finally
+            {
+                fs.Close();
+                fs.Dispose();
+            }
             fs = null;
         }
     }
