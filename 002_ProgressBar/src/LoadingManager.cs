@@ -332,6 +332,8 @@ public class LoadingManager : MonoBehaviour
 
 	public void PlayerGameAnimator()
 	{
+		// Each new intro starts again from its first page.
+		index = 0;
 		GameIntroduce.gameObject.SetActive(true);
 		GameStarText.gameObject.SetActive(true);
 		TypeWriter typeWriter = GameStarText.GetComponent<TypeWriter>();
