@@ -49,10 +49,12 @@ public class CDKManager : MonoBehaviour {
 		yield return getData;
 		if (getData.error != null) {
 			UnityEngine.Debug.Log (getData.ToString ());
+			getData.Dispose ();
 			yield break;
 		}
 		UnityEngine.Debug.Log (getData.text);
 		AnsysItemJson (getData.text);
+		getData.Dispose ();
 
 	}
 	private void AnsysItemJson(string content)
