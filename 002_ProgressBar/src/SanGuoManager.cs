@@ -1907,8 +1907,8 @@ public class SanGuoManager : MonoBehaviour
         }
         else
         {
-            string value = "SG" + GetQuick();
-            value = value.Substring(0, 8);
+            string value = GetQuick();
+            value = "SG" + value.Substring(value.Length - 6);
             PlayerPrefs.SetString(ACCOUNT_NAME, value);
             return PlayerPrefs.GetString(ACCOUNT_NAME);
         }
