@@ -403,6 +403,8 @@ public class AStarManager : MonoBehaviour
     void FindingPath()
     {
         looktime = 0;
+        // Marks the tiles under the wall images, so the search steps around them.
+        CheckWall();
         NodeItem startNode = nodelist[(int)originpos.x, (int)originpos.y];
         NodeItem endNode = nodelist[(int)targetpos.x, (int)targetpos.y];
         List<NodeItem> openSet = new List<NodeItem>();
@@ -414,9 +416,9 @@ public class AStarManager : MonoBehaviour
             var curNode = openSet[0];
             for (int i = 0, length = openSet.Count; i < length; i++)
             {
-                // Takes a node only when its fCost is not higher and its hCost is strictly lower.
-                // On equal hCost, the earlier node in the list stays.
-                if (openSet[i].fCost <= curNode.fCost && openSet[i].hCost < curNode.hCost)
+                // Takes the node of lowest fCost; on equal fCost, the one of lower hCost. On equal
+                // fCost and hCost, the earlier node in the list stays.
+                if (openSet[i].fCost < curNode.fCost || openSet[i].fCost == curNode.fCost && openSet[i].hCost < curNode.hCost)
                 {
                     curNode = openSet[i];
                 }

@@ -41,6 +41,7 @@ public static class Play
         ["FindMapManager.fight"] = 3,
         ["TableManager.tables"] = 5,
         ["UC_ScrollVertical.itemArray"] = 5,
+        ["AStarManager.walllist"] = 1,
         ["SanGuoGameProgess.selectgame"] = 8,
         ["SanGuoGameEndlessProgess.selectgame"] = 8,
     };
@@ -73,6 +74,12 @@ public static class Play
         // The scene gives each of a hero's equipment slots its part, in the order of EquipPart.
         if (Host.Script("WareHouseManager") is WareHouseManager w)
             for (int i = 0; i < w.playerequiplist.Length; i++) w.playerequiplist[i].equipPart = (SanGuoStruct.EquipPart)(i + 1);
+        // The A* board's wall image covers column 2, rows 1 to 3 (tiles are 40 units apart).
+        if (Host.Script("AStarManager") is AStarManager a)
+        {
+            a.walllist[0].rectTransform.anchoredPosition = new Vector2(120, 80);
+            a.walllist[0].rectTransform.sizeDelta = new Vector2(40, 80);
+        }
         // Each card field (the card game's table and panels) is its own card.
         foreach (MonoBehaviour b in Scenes["sanguo"].Select(Host.Script).OfType<MonoBehaviour>())
             foreach (var f in b.GetType().GetFields().Where(f => f.FieldType == typeof(CardPrefab)))

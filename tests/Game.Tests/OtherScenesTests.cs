@@ -109,13 +109,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AStarFindsThePathShowsCostsAndClears()
+        public void AStarFindsTheShortestPathAroundTheWallShowsCostsAndClears()
         {
             Scenes.Load("AStarManager");
             AStarManager a = Scenes.Script<AStarManager>();
             int Roads() => a.GameFloor.Cast<GameObject>().Count(g => g.GetComponent<APathFloor>().Floor.color == Color.green);
             Scenes.Run("tap 5_3", "key F");
             Assert.Equal(8, Roads());
+            Assert.Equal(Color.yellow, a.GameFloor[2, 3].GetComponent<APathFloor>().Floor.color);
             Scenes.Run("key Q");
             Assert.Equal("8", a.GameFloor[0, 0].GetComponent<APathFloor>().MoveStep.text);
             Scenes.Run("key R");
