@@ -205,6 +205,8 @@ public class FloorCreateManager : MonoBehaviour
         else
         {
             Clear();
+            // A unit that has ended its move this round cannot be selected again.
+            if (manager.playerinfo.PlayerActionState == PlayerState.End) return;
             lastpos.x = manager.PostionX;
             lastpos.y = manager.PostionY;
             Select(lastpos, 1);

@@ -124,7 +124,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FloorCreateSelectsAUnitLightsItsRangeAndMovesIt()
+        public void FloorCreateSelectsAUnitLightsItsRangeAndMovesItOncePerRound()
         {
             Scenes.Load("FloorCreateManager");
             FloorManager[,] tiles = Private<FloorManager[,]>(Scenes.Script<FloorCreateManager>(), "floors");
@@ -134,6 +134,9 @@ namespace Game.Tests
             Scenes.Run("tap 3 5");
             Assert.NotNull(tiles[3, 5].playerinfo);
             Assert.Null(tiles[5, 5].playerinfo);
+            Scenes.Run("tap 3 5", "tap 1 5");
+            Assert.NotNull(tiles[3, 5].playerinfo);
+            Assert.Null(tiles[1, 5].playerinfo);
         }
 
         [Fact]
