@@ -294,7 +294,7 @@ public class UC_ScrollVertical : MonoBehaviour
 
     bool isCanPrevious2(int index)
     {
-        if (index >= 0)
+        if (index > 0)
         {
             return true;
         }

@@ -178,7 +178,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void UCScrollVerticalShowsEachRowsValueAndRecyclesTheTopRow()
+        public void UCScrollVerticalShowsEachRowsValueRecyclesTheTopRowAndStopsAtTheFirst()
         {
             Scenes.Load("UC_ScrollVertical");
             UC_ScrollVertical s = Scenes.Script<UC_ScrollVertical>();
@@ -187,6 +187,10 @@ namespace Game.Tests
             s.content.localPosition = new Vector3(0, 100, 0);
             Scenes.Run("frames 1");
             Assert.Contains(Enumerable.Range(0, 5), i => Row(i).EndsWith("数据：6"));
+            s.Init(5, 0);
+            s.content.localPosition = new Vector3(0, 50, 0);
+            Scenes.Run("frames 1");
+            Assert.Empty(Scenes.Exceptions());
         }
 
         [Fact]
