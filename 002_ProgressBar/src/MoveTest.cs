@@ -2,7 +2,8 @@ using UnityEngine;
 using DG.Tweening;
 
 /// <summary>
-/// Plays movement tweens through movepostion, then a looping rotation.
+/// Turns once, then plays movement tweens through movepostion, turning again after each pass,
+/// until the move count stops the chain.
 /// </summary>
 public class MoveTest : MonoBehaviour
 {
@@ -77,9 +78,8 @@ public class MoveTest : MonoBehaviour
         CancelInvoke("Move");
         Tweener tw = transform.DOLocalAxisRotate(moveRotate, 1f);
         tw.SetUpdate(true);
-        // Loops -1 repeats forever, so this onComplete never fires and GotoStart is not reached
-        // from here.
-        tw.SetLoops(-1);
+        // One turn, so this onComplete fires and GotoStart moves on through movepostion.
+        tw.SetLoops(0);
         tw.SetEase(Ease.Unset);
         tw.onComplete = () =>
         {

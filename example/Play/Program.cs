@@ -61,6 +61,8 @@ public static class Play
         ["ProgressBarBehaviour.ProgressSpeed"] = 1f,
         ["UC_ScrollVertical.showcount"] = 5,
         ["MoveTest.moveRotate"] = new Vector3(0, 0, 360),
+        ["MoveTest.movepostion"] = new[] {
+            new Vector3(0, 0, 0), new Vector3(100, 0, 0), new Vector3(100, 100, 0), new Vector3(0, 100, 0), new Vector3(-100, 0, 0) },
         ["HttpTest.port"] = 20090,
         ["ScreenShake.isshakeCamera"] = true,
         ["SkillFXManager.XlineNum"] = 3,

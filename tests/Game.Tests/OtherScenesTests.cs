@@ -204,11 +204,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MoveTestTurnsOnUnscaledTime()
+        public void MoveTestTurnsOnUnscaledTimeThenMovesThroughItsPositionsUntilItStands()
         {
             Scenes.Load("MoveTest");
+            MoveTest m = Scenes.Script<MoveTest>();
             Scenes.Run("frames 10");
-            Assert.NotEqual(0f, Scenes.Script<MoveTest>().transform.localEulerAngles.z);
+            Assert.NotEqual(0f, m.transform.localEulerAngles.z);
+            Scenes.Run("frames 600");
+            Assert.True(Logged("Player Stand"));
         }
 
         [Fact]
