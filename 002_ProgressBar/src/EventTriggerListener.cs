@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 /// Forwards Unity UI pointer and selection events to delegates assigned from code. Each handler
 /// passes the owning GameObject and does nothing when its delegate is unset.
 /// </summary>
-public class EventTriggerListener : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler, IPointerUpHandler, ISelectHandler, IUpdateSelectedHandler
+public class EventTriggerListener : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler, IPointerUpHandler, ISelectHandler, IUpdateSelectedHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, ISubmitHandler
 {
 
 	public delegate void VoidDelegate(GameObject go);
@@ -80,8 +80,10 @@ public class EventTriggerListener : MonoBehaviour, IPointerClickHandler, IPointe
         if (onBeginDrag != null) onBeginDrag(gameObject);
     }
 
-    public void OnSubmit(PointerEventData eventData)
+    public void OnSubmit(BaseEventData eventData)
     {
+        // Each submit flips the toggle's state before it is passed on.
+        select = !select;
         if (onValueChanged != null)
             onValueChanged(gameObject, select);
     }
