@@ -29,8 +29,9 @@ public class CustomEditorTest : MonoBehaviour
 
         Debug.DrawLine(transform.position, target.transform.position);
         Debug.Log("theta " + VectorAngle(d - c));
-        // The -90 offset is added on top of the angle measured from Vector2.left.
-        gameObject.transform.rotation = Quaternion.Euler(0, 0, VectorAngle(d - c)-90);
+        // The angle is measured from Vector2.left; the +90 offset turns it to the object's up axis,
+        // so a target straight up gives 0.
+        gameObject.transform.rotation = Quaternion.Euler(0, 0, VectorAngle(d - c)+90);
     }
     public void Test(int num)
     {

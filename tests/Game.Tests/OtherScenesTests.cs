@@ -285,7 +285,7 @@ namespace Game.Tests
             CustomEditorTest c = Scenes.Script<CustomEditorTest>();
             c.target.transform.localPosition = new Vector3(0, 100, 0);
             Scenes.Run("frames 1");
-            Assert.InRange(c.transform.eulerAngles.z, 179.9f, 180.1f);
+            Assert.InRange((c.transform.eulerAngles.z + 0.1f) % 360, 0f, 0.2f);
         }
 
         [Fact]
