@@ -105,6 +105,22 @@ namespace Game.Tests
             Assert.Empty(Scenes.Exceptions());
         }
 
+        [Fact]
+        public void ACardDroppedOnTheTableIsPlayedThoughAnotherWasTapped()
+        {
+            using Online online = new Online();
+            Open(online);
+            online.server.random = new System.Random(7);
+            Join(online);
+            int slot = Array.FindIndex(Game.selfcard, c => c.gameObject.activeSelf && c._cardid != 10002 && c._cardid != Game.selfcard[0]._cardid);
+            int card = Game.selfcard[slot]._cardid, mark = Online.Mark();
+            Scenes.Run("tap card_0");
+            Vector3 at = Game.selfcard[slot].transform.localPosition;
+            Scenes.Run("drag card_" + slot + " " + (90 - at.x) + " " + -at.y);
+            Online.Until(() => Online.Logged(mark, "RtPlayCard"));
+            Assert.Equal(card, Room(online).card);
+        }
+
         /// <summary>Plays the card in that slot and answers the turn it opens, checking what the server sent back.</summary>
         static void Play(GameServer.Room room, int slot, List<int> left)
         {

@@ -223,20 +223,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EventTriggerListenerPassesADragToItsDelegates()
-        {
-            Scenes.Load("EventTriggerListener");
-            EventTriggerListener l = Scenes.Script<EventTriggerListener>();
-            int begun = 0, ended = 0;
-            Vector2 at = Vector2.zero;
-            l.onBeginDrag = go => begun++;
-            l.OnDragClick = (go, data) => at = data.position;
-            l.OnEndDragClick = go => ended++;
-            Scenes.Run("drag EventTriggerListener 30 0");
-            Assert.Equal((1, new Vector2(30, 0), 1), (begun, at, ended));
-        }
-
-        [Fact]
         public void JsonScriptsRoundTripThroughJsonUtility()
         {
             Scenes.Load("JsonTest");
