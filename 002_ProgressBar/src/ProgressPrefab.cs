@@ -101,8 +101,9 @@ public class ProgressPrefab : MonoBehaviour
         var progressresult = SanGuoManager.instance.loadingManager.sanGuoGameProgess.GetDifficultyType(id);
 
         DifficultyType difficultyType = DifficultyType.Normal;
-        // Here a stage counts as unlocked when gameid is 0.
-        if (progressresult.gameid == 0)
+        // As with a normal stage, an extra stage counts as unlocked once it has saved progress;
+        // the first one, 101, is open from the start as stage 1 is.
+        if (progressresult.gameid != 0 || id == 101)
         {
             locked = false;
             difficultyType = (DifficultyType)progressresult.hardtype;

@@ -325,6 +325,8 @@ public class SanGuoGameProgess : MonoBehaviour {
     public void Show()
     {
         this.gameObject.SetActive(true);
+        // The picker opens on the normal stages; btn_extra switches it to the extra ones.
+        _extra = false;
         UpdateSelectGame();
         // btns[8] is the loading screen button shown together with this picker; GameStart hides it
         // again.

@@ -203,6 +203,22 @@ namespace Game.Tests
             Assert.Empty(Scenes.Exceptions());
         }
 
+        /// <summary>An extra stage opens once it has progress (101 from the start); the picker reopens on the normal stages.</summary>
+        [Fact]
+        public void ExtraStagesOpenAsTheyAreReachedAndThePickerReopensOnTheNormalOnes()
+        {
+            Scenes.Load("sanguo", () => PlayerPrefs.SetString("hardlist", "{\"list\":[{\"gameid\":1},{\"gameid\":101,\"hardtype\":1},{\"gameid\":102}]}"));
+            Scenes.Run("frames 100");
+            var picker = M.loadingManager.sanGuoGameProgess;
+            picker.Show();
+            Scenes.Run("click SanGuoGameProgess btns btn_extra");
+            Assert.Equal(new[] { false, false, true }, picker.selectgame.Take(3).Select(p => p.locktype));
+            picker.Show();
+            Scenes.Run("click SanGuoGameProgess selectgame selectgame_0");
+            Assert.Equal(Enumerable.Range(1, 8), picker.selectgame.Select(p => p.id));
+            Assert.Equal("黄巾之乱", picker.maptext.text);
+        }
+
         [Fact]
         public void PathFinderGivesTheShortestPathAcrossTheFord()
         {
