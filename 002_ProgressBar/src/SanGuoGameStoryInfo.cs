@@ -66,6 +66,8 @@ public class SanGuoGameStoryInfo : MonoBehaviour
 
         liststoryinfo = SanGuoManager.instance.gamedata.getStoryBaseinfo(map);
 
+        // Each story starts its search from 999 again, whatever index the last one ended on.
+        storyindex = 999;
         // Takes the first key in enumeration order that is below storyindex. That is the smallest
         // key only if the dictionary enumerates in ascending order.
         foreach (int key in liststoryinfo.Keys)
@@ -179,8 +181,7 @@ public class SanGuoGameStoryInfo : MonoBehaviour
                 SanGuoManager.instance.loadingManager.GameStart(restart);
             }
         }
-        // This also runs after the story ends, so a later ShowStory searches for keys below this
-        // value.
+        // This also runs after the story ends; a later ShowStory starts again from 999.
         storyindex++;
     }
 

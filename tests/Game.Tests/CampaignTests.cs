@@ -166,6 +166,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStoryAfterOneThatRanToItsEndIsShown()
+        {
+            NewCampaign();
+            var story = M.gamedata.getStoryBaseinfo(2);
+            var line = story[1];
+            story.Clear();
+            story[7] = line;
+            M.mapid = 2;
+            M.loadingManager.sanGuoGameStoryInfo.ShowStory();
+            Scenes.Run("frames 200");
+            Assert.Equal("董卓专权，诸侯会盟讨董。", M.loadingManager.sanGuoGameStoryInfo.StoryWriter.mText.text);
+        }
+
+        [Fact]
         public void TheBattleMenuShowsTheSavedFightSetting()
         {
             foreach (var (fight, label) in new[] { (1, "动画开"), (0, "动画关") })
