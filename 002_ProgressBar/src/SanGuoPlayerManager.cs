@@ -139,8 +139,8 @@ public class SanGuoPlayerManager : MonoBehaviour
 		}
 	}
     /// <summary>
-    /// Only checks that Save1 or Save2 exists. Both then read the same "playerlist" key, and
-    /// equiplist is not copied. Any other value of loading leaves the roster empty.
+    /// Only checks that Save1 or Save2 exists. Both then read the same "playerlist" key, equipment
+    /// included. Any other value of loading leaves the roster empty.
     /// </summary>
     public void PlayerListLoad(int loading)
     {
@@ -167,6 +167,7 @@ public class SanGuoPlayerManager : MonoBehaviour
                     temp.InfoId = saveplayer1.list[i].InfoId;
                     temp.exp = saveplayer1.list[i].exp;
                     temp.uuid = count + 100;
+                    temp.equiplist = saveplayer1.list[i].equiplist;
                     Playerlist.Add(temp.uuid,temp);
                     count++;
                 }
@@ -191,6 +192,7 @@ public class SanGuoPlayerManager : MonoBehaviour
                     temp.InfoId = saveplayer1.list[i].InfoId;
                     temp.exp = saveplayer1.list[i].exp;
                     temp.uuid = count + 100;
+                    temp.equiplist = saveplayer1.list[i].equiplist;
                     Playerlist.Add(temp.uuid, temp);
                     count++;
                 }

@@ -15,6 +15,8 @@ namespace Game.Tests
         static SanGuoManager M => SanGuoManager.instance;
         static FloorManager Tile(int key) => M.Nodelist[key / 6, 5 - key % 6];
         static PlayerInfo Unit(int key) => Tile(key).playerinfo;
+        /// <summary>A saved roster of 关羽 (with a sword) and 赵云.</summary>
+        const string Equipped = "{\"list\":[{\"InfoId\":8,\"ProfessionID\":40,\"equiplist\":[{\"uid\":1,\"equipid\":1001}]},{\"InfoId\":22,\"ProfessionID\":40}]}";
 
         static void Roster(params int[] heroAndProfession)
         {
@@ -341,13 +343,23 @@ namespace Game.Tests
         [Fact]
         public void SlotTwoKeepsItsStageAndLoadsTheRoster()
         {
-            Scenes.Load("sanguo", () => { Roster(8, 40, 22, 40); PlayerPrefs.SetInt("Save2", 2); });
+            Scenes.Load("sanguo", () => { PlayerPrefs.SetString("playerlist", Equipped); PlayerPrefs.SetInt("Save2", 2); });
             Scenes.Run("frames 100");
             Assert.Equal("进度二 第2关", M.loadingManager.Loadingtext[1].text);
             Scenes.Run("frames 400", "click LoadingManager btns Start", "click LoadingManager btns Loading2", "frames 600");
             Assert.Equal("虎牢关", M.MapNameText.text);
             Assert.Equal(new[] { "关羽", "赵云" }, new[] { 7, 8 }.Select(k => Unit(k).PlayerName));
             Assert.Null(Unit(9));
+            Assert.Equal(1001, M.playermanager.GetPlayerList()[0].equiplist.Single().equipid);
+        }
+
+        /// <summary>Slot 1 keeps the heroes' equipment.</summary>
+        [Fact]
+        public void SlotOneKeepsTheEquipment()
+        {
+            Scenes.Load("sanguo", () => { PlayerPrefs.SetString("playerlist", Equipped); PlayerPrefs.SetInt("Save1", 2); });
+            Scenes.Run("frames 400", "click LoadingManager btns Start", "click LoadingManager btns Loading1", "frames 600");
+            Assert.Equal(1001, M.playermanager.GetPlayerList()[0].equiplist.Single().equipid);
         }
     }
 }
