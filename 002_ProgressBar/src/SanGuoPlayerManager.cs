@@ -139,8 +139,8 @@ public class SanGuoPlayerManager : MonoBehaviour
 		}
 	}
     /// <summary>
-    /// Only checks that Save1 or Save2 exists. Both then read the same "playerlist" key, equipment
-    /// included. Any other value of loading leaves the roster empty.
+    /// Only checks that Save1 or Save2 exists and that a roster is stored. Both then read the same
+    /// "playerlist" key, equipment included. Any other value of loading leaves the roster empty.
     /// </summary>
     public void PlayerListLoad(int loading)
     {
@@ -149,7 +149,7 @@ public class SanGuoPlayerManager : MonoBehaviour
         if (loading == 1)
         {
 
-            if (PlayerPrefs.HasKey("Save1"))
+            if (PlayerPrefs.HasKey("Save1") && SanGuoManager.instance.PlayerPrefsGetString("playerlist") != string.Empty)
             {
 
                 string JsonString = SanGuoManager.instance.PlayerPrefsGetString("playerlist");
@@ -175,7 +175,7 @@ public class SanGuoPlayerManager : MonoBehaviour
         }
         else if (loading == 2)
         {
-            if (PlayerPrefs.HasKey("Save2"))
+            if (PlayerPrefs.HasKey("Save2") && SanGuoManager.instance.PlayerPrefsGetString("playerlist") != string.Empty)
             {
               
                 string JsonString = SanGuoManager.instance.PlayerPrefsGetString("playerlist");

@@ -353,13 +353,18 @@ namespace Game.Tests
             Assert.Equal(1001, M.playermanager.GetPlayerList()[0].equiplist.Single().equipid);
         }
 
-        /// <summary>Slot 1 keeps the heroes' equipment.</summary>
+        /// <summary>Slot 1 keeps the heroes' equipment, and loads the stage's heroes when saved before any roster was stored.</summary>
         [Fact]
-        public void SlotOneKeepsTheEquipment()
+        public void SlotOneKeepsTheEquipmentAndLoadsWithoutAStoredRoster()
         {
             Scenes.Load("sanguo", () => { PlayerPrefs.SetString("playerlist", Equipped); PlayerPrefs.SetInt("Save1", 2); });
             Scenes.Run("frames 400", "click LoadingManager btns Start", "click LoadingManager btns Loading1", "frames 600");
             Assert.Equal(1001, M.playermanager.GetPlayerList()[0].equiplist.Single().equipid);
+
+            Scenes.Load("sanguo", () => PlayerPrefs.SetInt("Save1", 2));
+            Scenes.Run("frames 400", "click LoadingManager btns Start", "click LoadingManager btns Loading1", "frames 600");
+            Assert.Equal("虎牢关", M.MapNameText.text);
+            Assert.NotNull(Unit(7));
         }
     }
 }
