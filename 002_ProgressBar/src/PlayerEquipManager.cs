@@ -98,8 +98,8 @@ public class PlayerEquipManager : MonoBehaviour
         {
             equipuidx++;
             int equipid = equipids[i];
-            // This checks the equip id against the keys, but the keys are unique ids.
-            if (playerEquiplist.ContainsKey(equipid))
+            // As in AddEquip(int), a unique id already in use is skipped.
+            if (playerEquiplist.ContainsKey(equipuidx))
             {
                 continue;
             }

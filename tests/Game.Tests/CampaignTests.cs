@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -365,6 +366,16 @@ namespace Game.Tests
             Scenes.Run("frames 400", "click LoadingManager btns Start", "click LoadingManager btns Loading1", "frames 600");
             Assert.Equal("虎牢关", M.MapNameText.text);
             Assert.NotNull(Unit(7));
+        }
+
+        [Fact]
+        public void EquipmentGivenAsAListIsKeptWhenItsIdIsAlsoAUniqueId()
+        {
+            Scenes.Load("sanguo", () => PlayerPrefs.SetString("equiplist", "{\"equipidx\":1001,\"list\":[{\"uid\":1001,\"equipid\":2001}]}"));
+            Scenes.Run("frames 100");
+            var equips = M.mainCityManager.playerEquipManager;
+            equips.AddEquip(new List<int> { 1001, 3001 });
+            Assert.Equal(new[] { 2001, 1001, 3001 }, equips.GetPlayerEquipList().Select(e => e.equipid));
         }
     }
 }
