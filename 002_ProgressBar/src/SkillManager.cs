@@ -192,6 +192,9 @@ public class SkillManager : MonoBehaviour {
 		
 		showcount = 1;
 		
+		// The loop counter starts again too, or one left by an interrupted skill can pass loopcount.
+		showloopcount = 0;
+		
 		skillicon.sprite = SkillLoadSprite (name + "_" + showcount); 
 		
 		skillicon.SetNativeSize ();
