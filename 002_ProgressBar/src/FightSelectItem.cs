@@ -50,10 +50,9 @@ public class FightSelectItem : MonoBehaviour
             buttons[2].gameObject.SetActive(false);
             FighterOpen.gameObject.SetActive(true);
         }
-
-        // Runs after the closed check, so for a closed fighter this branch re-enables buttons
-        // again; only the "-" price and the open label survive from the block above.
-        if (fighter.unlock == (int) FightType.Unlock)
+        // A closed fighter keeps its buttons hidden; only an open one gets the unlock or the
+        // add and remove buttons.
+        else if (fighter.unlock == (int) FightType.Unlock)
         {
             // Price shows only on the unlock path; other fighters keep whatever text the price
             // label had before.
