@@ -307,6 +307,8 @@ public class SanguoOptionManager : ManageBase {
 		_opens[1].SetActive(false);
 		_opens[_open?1:0].SetActive(true);
 
+		// A move still running from the last press stops where it is, so only the new one goes on.
+		OptionMovePlane.transform.DOKill();
 		if (!_open) {
 			// The panel slides 150 units right over 1 second, and the hide button appears only
 			// once the move completes. Reopening activates it immediately.
