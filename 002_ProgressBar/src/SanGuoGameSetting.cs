@@ -61,6 +61,9 @@ public class SanGuoGameSetting : MonoBehaviour
 
     private int count = 1;
 
+    // Frame of the load and save slot animations; the idle animation keeps count.
+    private int savecount = 1;
+
     private int savetype = 0;
 
     /// <summary>
@@ -120,9 +123,8 @@ public class SanGuoGameSetting : MonoBehaviour
                 break;
             case "Loading":
                 savetype = 1;
-                // count is shared with ShowIdle and the save animations, so it is reset here to
-                // start from frame 1.
-                count = 1;
+                // The slot animation starts from frame 1.
+                savecount = 1;
                 Panels[0].SetActive(false);
                 Panels[1].SetActive(true);
                 UpdataeLoadingUI();
@@ -130,7 +132,7 @@ public class SanGuoGameSetting : MonoBehaviour
                 break;
             case "Save":
                 savetype = 2;
-                count = 1;
+                savecount = 1;
                 Panels[0].SetActive(false);
                 Panels[1].SetActive(true);
                 UpdataeLoadingUI();
@@ -397,30 +399,30 @@ public class SanGuoGameSetting : MonoBehaviour
     private void ShowLoadIdle()
     {
 
-        string icon = "loading_idle_" + count + string.Empty;
+        string icon = "loading_idle_" + savecount + string.Empty;
         if (!SanGuoManager.instance.gameresource.Idle.nameSpriteDir.ContainsKey(icon))
         {
-            count = 1;
-            icon = "loading_idle_" + count + string.Empty;
+            savecount = 1;
+            icon = "loading_idle_" + savecount + string.Empty;
         }
         Saveidle.sprite = SanGuoManager.instance.gameresource.Idle.nameSpriteDir[icon];
         // Frames may differ in size, so the image is resized to each sprite.
         Saveidle.SetNativeSize();
-        count++;
+        savecount++;
     }
 
     private void ShowSaveIdle()
     {
 
-        string icon = "save_" + count + string.Empty;
+        string icon = "save_" + savecount + string.Empty;
         if (!SanGuoManager.instance.gameresource.Idle.nameSpriteDir.ContainsKey(icon))
         {
-            count = 1;
-            icon = "save_" + count + string.Empty;
+            savecount = 1;
+            icon = "save_" + savecount + string.Empty;
         }
         Saveidle.sprite = SanGuoManager.instance.gameresource.Idle.nameSpriteDir[icon];
         Saveidle.SetNativeSize();
-        count++;
+        savecount++;
     }
 
     public void Show()
