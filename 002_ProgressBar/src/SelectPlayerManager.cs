@@ -115,8 +115,8 @@ public class SelectPlayerManager : MonoBehaviour {
 	public void SetPlayerList(int count, List<SanGuoStruct.PlayerInfo> list) {
 		
 
-		// This starts a new 0.4s repeat on every call and never cancels the earlier ones, so
-		// repeated calls add more repeats that advance the animation faster.
+		// The repeat of an earlier call is cancelled first, so one 0.4s repeat drives the animation.
+		this.CancelInvoke ("ShowPoint");
 		this.InvokeRepeating ("ShowPoint", 0, 0.4f);
 		
 		index = 0;
