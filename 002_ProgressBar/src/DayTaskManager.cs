@@ -31,9 +31,9 @@ public class DayTaskManager : MonoBehaviour
     public void LoadCSV()
     {
         TextAsset binAsset = Resources.Load("item") as TextAsset;
-        // Lines are split on carriage return only, so any "\n" stays at the start of the next
-        // line. Line 0 is a header and is skipped.
-        string[] lines = binAsset.text.Split("\r"[0]);
+        // Lines are split on carriage return and line feed, and empty lines (such as after a final
+        // line break) are dropped. Line 0 is a header and is skipped.
+        string[] lines = binAsset.text.Split(new char[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
         for (int i = 1; i < lines.Length; i++)
         {
             // Fields are separated by semicolons. The line needs at least 10 fields, or the
@@ -70,7 +70,9 @@ public class DayTaskManager : MonoBehaviour
     //获得任务
     public void GetRankList()
     {
-        // Candidate keys 1 to 3 are appended on every call, so repeated rounds add them again.
+        // A new round starts from candidate keys 1 to 3 and an empty task list.
+        listkeys.Clear();
+        listtaskitem.Clear();
         for (int i = 1; i < 4; i++)
         {
             listkeys.Add(i);
@@ -89,7 +91,6 @@ public class DayTaskManager : MonoBehaviour
             data.id = itemid;
             data.sellcount = 0;
             data.needcount = needcount[item.selltype - 1];
-            // Add throws if this item id is already in the task list.
             listtaskitem.Add(data.id, data);
             Debug.Log("lasttime  " + item.name+" 0/"+needcount[item.selltype - 1]);
         }

@@ -83,6 +83,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DailyTasksReadACsvEndingInALineBreakAndANewRoundReplacesTheLast()
+        {
+            string csv = Path.Combine(Application.dataPath, "Resources/item.txt");
+            byte[] shipped = File.ReadAllBytes(csv);
+            try
+            {
+                File.WriteAllBytes(csv, shipped.Concat(Encoding.UTF8.GetBytes("\r\n")).ToArray());
+                Scenes.Load("merchant");
+                DayTaskManager tasks = GameManager.instance.daytask;
+                Assert.Equal(3, tasks.listtaskitem.Count);
+                tasks.AddItemCount(tasks.listtaskitem.Keys.First());
+                tasks.AddReward();
+                Assert.Equal(3, tasks.listtaskitem.Count);
+                Assert.All(tasks.listtaskitem.Values, t => Assert.Equal(0, t.sellcount));
+            }
+            finally { File.WriteAllBytes(csv, shipped); }
+        }
+
+        [Fact]
         public void EditorLoadsPaintsPlacesAndRemovesUnitsAndSavesAStageTheGameReadsBack()
         {
             string stage = Path.Combine(Application.dataPath, "Resources/Config/stage.xml");
