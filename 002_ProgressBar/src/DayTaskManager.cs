@@ -114,9 +114,9 @@ public class DayTaskManager : MonoBehaviour
         foreach (int id in listkeys)
         {
             Item item = listitem[id];
-            // Each key covers the range from Xlow to Xlow + reward. With rewards 5 and 3, a rate
-            // of 0 to 5 picks the first key and 6 to 7 picks the second.
-            if (Xlow <= rate && rate <= Xlow + item.reward)
+            // Each key covers the range from Xlow up to, but not including, Xlow + reward. With
+            // rewards 5 and 3, a rate of 0 to 4 picks the first key and 5 to 7 picks the second.
+            if (Xlow <= rate && rate < Xlow + item.reward)
             {
                 return item.id;
             }
