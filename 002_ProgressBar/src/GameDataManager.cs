@@ -107,7 +107,14 @@ public class GameDataManager : MonoBehaviour
 
             else if (element.GetAttribute("type") == "titleinfo")
             {
-
+                foreach (XmlElement en in element.ChildNodes)
+                {
+                    GameStructs.Title info;
+                    info = new GameStructs.Title();
+                    info.id = int.Parse(en.GetAttribute("id"));
+                    // The indexer, as in AddTitleInfo, so a title written twice does not stop the load.
+                    listtitle[info.id] = info;
+                }
             }
             else if (element.GetAttribute("type") == "taskinfo")
             {
@@ -311,7 +318,7 @@ public class GameDataManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// This only writes to the file. listtitle is not filled here.
+    /// Writes the title to the file and caches it in listtitle, so UpdateTitleInfo finds it.
     /// </summary>
     public void AddTitleInfo(int id)
     {
@@ -320,10 +327,14 @@ public class GameDataManager : MonoBehaviour
         {
             if (element.GetAttribute("type") == "titleinfo")
             {
+                GameStructs.Title info;
+                info = new GameStructs.Title();
+                info.id = id;
                 XmlElement el = datainfo.CreateElement("title");
                 el.SetAttribute("id", id + "");
                 el.SetAttribute("finish", "0");
                 element.AppendChild(el);
+                listtitle[info.id] = info;
                 datainfo.Save(Application.persistentDataPath + name);
                 break;
             }
@@ -331,8 +342,8 @@ public class GameDataManager : MonoBehaviour
 
     }
     /// <summary>
-    /// Only "finish" is written, and true is stored as 0. The cached Title is read from and written
-    /// back to listtitle unchanged, which throws if the id was never added to listtitle.
+    /// Only "finish" is written, and true is stored as 0. The cached Title, filled by AnsysDataXml
+    /// and AddTitleInfo, is read from and written back to listtitle unchanged.
     /// </summary>
     public void UpdateTitleInfo(int id, bool finish, bool isnew)
     {

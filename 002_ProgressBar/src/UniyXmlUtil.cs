@@ -62,16 +62,20 @@ public class UniyXmlUtil : MonoBehaviour
 	public void Save(string name, string value)
     {
         StringReader fileText = new StringReader(value);
-        // This Read consumes one character, so LoadXml below parses the text from the second
-        // character on.
-        fileText.Read();
+        // Only a leading byte order mark (www.text may keep it) is skipped: XML read from a string
+        // does not accept it.
+        if (fileText.Peek() == 0xFEFF)
+        {
+            fileText.Read();
+        }
         XmlReader xmlReader = XmlReader.Create(fileText);
 
         string path = Application.persistentDataPath + name;
         XmlDocument doc = new XmlDocument();
         // A null resolver stops external entities and DTD references from being fetched.
         doc.XmlResolver = null;
-        doc.LoadXml(fileText.ReadToEnd());
+        // The document is read through xmlReader, which has already buffered the text.
+        doc.Load(xmlReader);
         // Save overwrites any existing file at this path.
         doc.Save(path);
         Debug.Log("create ok");

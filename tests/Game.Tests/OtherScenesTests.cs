@@ -102,6 +102,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TitlesLoadedOrAddedSaveTheirFinishAndSaveWritesCopiedXml()
+        {
+            string seed = File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "gamedata.xml"));
+            Scenes.Load("merchant", () => File.WriteAllText(Path.Combine(Application.persistentDataPath, "gamedata.xml"),
+                seed.Replace("<object type=\"titleinfo\" />", "<object type=\"titleinfo\"><title id=\"4\" finish=\"0\" /></object>")));
+            GameDataManager data = GameManager.instance.gamedata;
+            data.AddTitleInfo(5);
+            data.UpdateTitleInfo(4, false, false);
+            data.UpdateTitleInfo(5, false, false);
+            Assert.Contains("<title id=\"4\" finish=\"1\" />", Save);
+            Assert.Contains("<title id=\"5\" finish=\"1\" />", Save);
+            Scenes.Script<UniyXmlUtil>().Save("/copy.xml", seed);
+            Assert.Contains("rankLastTime=\"0\"", File.ReadAllText(Path.Combine(Application.persistentDataPath, "copy.xml")));
+        }
+
+        [Fact]
         public void EditorLoadsPaintsPlacesAndRemovesUnitsAndSavesAStageTheGameReadsBack()
         {
             string stage = Path.Combine(Application.dataPath, "Resources/Config/stage.xml");
