@@ -78,6 +78,10 @@ public class MapEditorManager : MonoBehaviour
     /// 地图数据显示
     /// </summary>
     public Text DataInfo;
+    /// <summary>
+    /// 批量转换地图：勾选后，启动时把地图1-19复制为20-76并保存
+    /// </summary>
+    public bool batchconvert = false;
 
     public SanGuoData gamedata;
 
@@ -110,8 +114,8 @@ public class MapEditorManager : MonoBehaviour
            
         }
         EventTriggerListener.Get(Scroll.gameObject).onClick = OnToggleClick;
-        //批量转换地图
-        for (int i = 1; i < 20; i++)
+        //批量转换地图，只在勾选 batchconvert 时运行
+        for (int i = 1; batchconvert && i < 20; i++)
         {
             inputtext.text = i + string.Empty;
             LoadMap();

@@ -125,6 +125,7 @@ namespace Game.Tests
             try
             {
                 Scenes.Load("editor");
+                Assert.Equal(shipped, File.ReadAllBytes(stage));
                 Scenes.Run("type MapEditorManager inputtext 1", "click MapEditorManager Buttons load", "frames 1",
                     "tap CreatePlayer", "tap SelectPlayer", "tap RemovePlayer", "tap 3", "tap 40",
                     "tap CreatePlayer", "tap 41", "tap CreatePlayer", "tap RemovePlayer", "tap 32",
