@@ -163,10 +163,22 @@ public class MapEditorManager : MonoBehaviour
     public void DataLoad()
     {
         // Expects lines of "index;X;Y"; a line with fewer fields or non-numeric fields throws.
-        // Adds to listmap without clearing, so a second run throws on duplicate keys.
-        string[] a = DataInfo.text.Split('\n');
+        // Empty lines are skipped, and the shown map's tiles are replaced.
+        string[] a = DataInfo.text.Split(new char[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
         XmlNodeList xmllist = datainfo.SelectSingleNode("objects").ChildNodes;
         XmlNode root = datainfo.SelectSingleNode("objects");
+        listmap.Clear();
+        if (Position.childCount != 0)
+        {
+            Transform[] clist = Position.gameObject.GetComponentsInChildren<Transform>();
+            foreach (var item in clist)
+            {
+                if (item != Position)
+                {
+                    Destroy(item.gameObject);
+                }
+            }
+        }
 
 
         int b = 0;
@@ -226,23 +238,37 @@ public class MapEditorManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Builds a line-by-line square grid; line is used for both axes and row is not used here.
+    /// Builds a new grid of line columns with row cells each, keyed and placed as LoadMap does, in
+    /// place of the shown map and its units.
     /// </summary>
     public void CreatBgMap()
     {
         listmap.Clear();
+        listplayer.Clear();
+        if (Position.childCount != 0)
+        {
+            Transform[] clist = Position.gameObject.GetComponentsInChildren<Transform>();
+            foreach (var item in clist)
+            {
+                if (item != Position)
+                {
+                    Destroy(item.gameObject);
+                }
+            }
+        }
+        RefreshPlayer();
        
         int count = 0;
         for(int i=0;i<line;i++)
         {
-            for(int j=0;j<line;j++)
+            for(int j=0;j<row;j++)
             {
                 GameObject go = Instantiate<GameObject>(Prefab,Position);
-                go.transform.localPosition = new Vector3(BaseLocation.x+ i*40, BaseLocation.y+j*40, 0);
+                go.transform.localPosition = new Vector3(BaseLocation.x+ i*40, BaseLocation.y+(row-j)*40, 0);
                 MapInfo mapinfo = new MapInfo();
                 mapinfo.key = count;
                 mapinfo.X = i;
-                mapinfo.Y = j;
+                mapinfo.Y = row - j;
                 listmap.Add(count, mapinfo);
                 go.name = count+string.Empty;
                 
@@ -681,8 +707,7 @@ public class MapEditorManager : MonoBehaviour
             }
         }
 
-        // A new map entry gets tiles only; units are not written until the next save of an
-        // existing entry.
+        // A new map entry is appended, then written in full (tiles and units) as an existing one.
         if (cismap)
         {
             XmlElement m = datainfo.CreateElement("map");
@@ -696,6 +721,8 @@ public class MapEditorManager : MonoBehaviour
             }
             m.SetAttribute("path", cpath.TrimEnd(','));
             root.AppendChild(m);
+            UpdateMapinfo();
+            return;
         }
         Save();
     }

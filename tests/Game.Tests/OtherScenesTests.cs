@@ -145,6 +145,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EditorNewGridAndDataLoadReplaceTheShownMapAndANewMapKeepsItsUnits()
+        {
+            string stage = Path.Combine(Application.dataPath, "Resources/Config/stage.xml");
+            byte[] shipped = File.ReadAllBytes(stage);
+            try
+            {
+                Scenes.Load("editor");
+                MapEditorManager editor = MapEditorManager.instance;
+                Scenes.Run("type MapEditorManager inputtext 1", "click MapEditorManager Buttons load", "tap 40",
+                    "click MapEditorManager Buttons create", "frames 1");
+                Assert.Equal(96, editor.Position.childCount);
+                Assert.Equal(0, editor.PlayerPosition.childCount);
+                Scenes.Run("tap 41", "type MapEditorManager inputtext 300", "click MapEditorManager Buttons save");
+                Assert.Contains("<playerinfo key=\"41\"", File.ReadAllText(stage).Split("mapid=\"300\"")[1]);
+                editor.DataInfo.text = "3;0;1\n2;1;1\n";
+                Scenes.Run("click MapEditorManager Buttons data", "click MapEditorManager Buttons data", "frames 1");
+                Assert.Equal(2, editor.Position.childCount);
+                Assert.Empty(Scenes.Exceptions());
+            }
+            finally
+            {
+                File.WriteAllBytes(stage, shipped);
+                MapEditorManager.instance = null;
+            }
+        }
+
+        [Fact]
         public void AStarFindsTheShortestPathAroundTheWallShowsCostsAndClears()
         {
             Scenes.Load("AStarManager");
