@@ -170,8 +170,8 @@ public class PlayerMove : MonoBehaviour
         movestatus = GetState(position);
         mysprite.transform.DOLocalMove(new Vector3(position.x, ((RectTransform)mysprite.transform).localPosition.y, position.z), moveTime, false).SetUpdate(true).SetLoops(0).SetEase(iamgeeasy).onComplete = () =>
         {
-            // Shows the frames from 9 up while standing at the table.
-            move = 9;
+            // Shows the frames from 9 up while standing at the table; Move takes them from movestatus.
+            movestatus = MoveStatus.down;
             CancelInvoke("Move");
             InvokeRepeating("Move", 0, spritespeed);
             BuyItem(tableid);
@@ -369,10 +369,9 @@ public class PlayerMove : MonoBehaviour
     /// </summary>
     bool GoOn()
     {
-        // A new Random on every call is seeded from the clock, so calls close together can get the
-        // same result.
-        System.Random ra = new System.Random();
-        return ra.Next(2) > 0;
+        // The engine's generator, so the clock-seeded System.Random made in the same tick by
+        // ChangePlayer or for the table pick does not repeat this draw.
+        return Random.Range(0, 2) > 0;
     }
 
     public enum StatusEffect
