@@ -138,6 +138,7 @@ public class SocketHelper
         catch (Exception e)
         {
             Debug.Log("send message error " + e);
+            throw;
         } 
         
     }
